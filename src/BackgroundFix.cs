@@ -1,0 +1,25 @@
+/*
+ * Scales the texture up uniformly so that its x scale reaches at least the screen width.
+ */
+using UnityEngine;
+[RequireComponent(typeof(UITexture))]
+public class BackgroundFix : MonoBehaviour {
+
+	UITexture texture;
+
+	void Awake(){
+		texture = GetComponent<UITexture>();
+	}
+
+	void Start(){
+		// Width 1280 over scale 640 gives 2, doubling x and y; z is set to 1.
+		float ang = Screen.currentResolution.width / transform.localScale.x;
+		if(ang >1){
+			transform.localScale = new Vector3(this.transform.localScale.x * ang, this.transform.localScale.y * ang,1);
+		}
+	}
+
+
+	
+	
+}

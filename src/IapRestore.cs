@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class IapRestore : MonoBehaviour
+{
+    private void Awake()
+    {
+        gameObject.SetActive(false);
+    }
+
+    private void OnClick()
+    {
+        Debug.Log("Restore Product");
+        InitIapBoard.Singlton.Restore();
+    }
+
+}

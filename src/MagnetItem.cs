@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MagnetItem : BaseItemScript {
+	
+	public override void DoItemEvent() {
+		GamingManager.ActiveMagnet();
+		PoolManager.Pools["Items"].Despawn(myTransform);
+	}
+}

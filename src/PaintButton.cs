@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PaintButton : MonoBehaviour {
+
+    private void OnClick()
+    {
+        ConstractorController.ChangeToNextMaterial();
+    }
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class PlaneTypeSelectButton : MonoBehaviour {
+
+    public UISprite sprite;
+
+    public PlaneTypeSelectButtonType buttonType = PlaneTypeSelectButtonType.CommingSoon;
+
+    public int planeBodyId = -1;
+
+    void Start () {
+
+		if (buttonType == PlaneTypeSelectButtonType.CommingSoon) {
+			Destroy(gameObject);
+			return;
+		}
+        Refresh();
+	}
+
+    void Update() 
+    {
+        bool usingF14 = this.planeBodyId == ConstractorController.CurrentHangar.PlaneBodyID;
+        if (sprite.enabled != usingF14)
+        {
+            sprite.enabled = usingF14;
+        }
+	}
+
+    void OnClick()
+    {
+		if (buttonType == PlaneTypeSelectButtonType.CommingSoon) 
+        {
+			return;
+		}
+
+        ConstractorController.UnEquip(planeBodyId);
+        ConstractorController.SetCurrentUsingPlaneBodyId(planeBodyId);
+        ConstractorController.SavePlaneBody();
+        
+        Refresh();
+    }
+
+    void Refresh()
+    {
+        if (this.planeBodyId == ConstractorController.CurrentHangar.PlaneBodyID)
+        {
+            SpringPanel.Begin(NGUITools.FindInParents<UIDraggablePanel>(gameObject).gameObject, -this.transform.parent.localPosition, 8.0f);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace PlayHaven
+{
+	public class PlayHavenOnRewardGiven : MonoBehaviour
+	{
+		void OnPlayHavenRewardGiven(Reward reward) 
+		{
+			PlayHavenInit.OnPlayHavenReward(reward);
+		}
+	}
+}

@@ -1,0 +1,131 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+[System.Serializable]
+public class SpecialRoadsModel {
+	public GameStateEnum state;
+	public SpecialRoadsType type;
+	public int durationRoadCount;
+
+	public SceneAndRoad startRoad;
+	public SceneAndRoad[] playingRoad;
+	public SceneAndRoad finishRoad;
+}
+
+[System.Serializable]
+public class ScenesModel
+{
+    public SceneTypes type;
+    public List<SceneAndRoad> scenes;
+}
+
+[System.Serializable]
+public class RoadsModel
+{
+	public RoadsDifficulty difficulty;
+	public List<SceneAndRoad> roads;
+}
+
+public class ScensesAndRoadsDatabase : MonoBehaviour {
+	public static ScensesAndRoadsDatabase database;
+	
+	public List<ScenesModel> scenes;  // 仅用于编辑器
+	public List<RoadsModel> roads;  // 仅用于编辑器
+    public List<Material> roadMaterials;  // 仅用于编辑器
+    public SceneAndRoad startRoad;  // 会加入到普通事件，所以单独提出来
+
+	public SpecialRoadsModel[] specialRoadModel;
+
+
+	private List<SceneAndRoad>[] nomalGameRoadsCache = new List<SceneAndRoad>[4];  // 第一个会被空的枚举项占用
+
+	public static SceneAndRoad StartRoad {
+		get {
+			return database.startRoad;
+		}
+	}
+	
+	private void Awake() {
+		database = this;
+	}
+
+	// 返回随机场景，排除了CommonScene，SceneSwitcher和previousType
+	public static List<SceneAndRoad> GetRandomScenes(ref SceneTypes previousType) {
+		List<SceneAndRoad> obj = null;
+		while (obj == null) {
+			int random = Random.Range(0, database.scenes.Count);
+			ScenesModel scene = database.scenes[random];
+			if (scene.type != SceneTypes.Last_Do_Not_Use && scene.type != SceneTypes.CommonScene && scene.type != SceneTypes.SceneSwicher && scene.type != previousType) {
+				obj = scene.scenes;
+				previousType = scene.type;
+			}
+		}
+		
+		return obj;
+	}
+
+    // 显示随机的场景切换
+    public static SceneAndRoad GetRandomSceneSwitcher() {
+		ScenesModel scene = null;
+		for (int i = 0; i < database.scenes.Count; i++){
+			
+			if(database.scenes[i].type == SceneTypes.SceneSwicher){
+				scene = database.scenes[i];
+				break;
+			}
+		}
+		
+		if(scene == null){
+			return null;
+		}
+		
+		int randIndex = Random.Range(0, scene.scenes.Count);
+		return scene.scenes[randIndex];
+    }
+    
+	// 返回特定困难度的地形
+	public static List<SceneAndRoad> GetRoads(RoadsDifficulty difficulity) {
+		if (database.nomalGameRoadsCache[(int)difficulity] == null) {
+			for (int i = 0; i < database.roads.Count; i++) {
+				if ( database.roads[i].difficulty == difficulity) {
+					database.nomalGameRoadsCache[(int)difficulity] = database.roads[i].roads;
+					break;
+				}
+			}
+		}
+		
+		return database.nomalGameRoadsCache[(int)difficulity];
+	}
+
+
+    // 返回一个随机的材质
+    public static Material GetRandomRoadMaterial() {
+		if (database.roadMaterials == null) {
+			return null;
+		}
+		
+		int random = Random.Range(0, database.roadMaterials.Count);
+		return database.roadMaterials[random];
+    }
+
+	public static List<SceneAndRoad> GetRoads(GameStateEnum gameState, SpecialRoadsType type) {
+		foreach (SpecialRoadsModel model in database.specialRoadModel) {
+			if (model.type == type) {
+				List<SceneAndRoad> list = new List<SceneAndRoad>();
+				list.Add(model.startRoad);
+				
+				int count = model.playingRoad.Length;
+				if(count > 0){
+					for (int i = 0; i < model.durationRoadCount; i++) {
+						list.Add(model.playingRoad[Random.Range(0, count)]);
+					}
+				}
+				
+				list.Add(model.finishRoad);
+				
+				return list;
+			}
+		}
+		return null;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SenceBank : MonoBehaviour
+{
+	public Transform[] Sences;
+	public GUIStyle[] BtnStyle;
+
+}

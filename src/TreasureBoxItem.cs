@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TreasureBoxItem : BaseItemScript {
+	public override void DoItemEvent() {
+		GamingManager.TreasureBoxCount++;
+		PoolManager.Pools["Items"].Despawn(myTransform);
+	}
+}

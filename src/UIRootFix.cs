@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UIRootFix : MonoBehaviour 
+{
+	void Awake()
+	{
+	}
+}
