@@ -1,31 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-[System.Serializable]
-public class SpecialRoadsModel {
-	public GameStateEnum state;
-	public SpecialRoadsType type;
-	public int durationRoadCount;
-
-	public SceneAndRoad startRoad;
-	public SceneAndRoad[] playingRoad;
-	public SceneAndRoad finishRoad;
-}
-
-[System.Serializable]
-public class ScenesModel
-{
-    public SceneTypes type;
-    public List<SceneAndRoad> scenes;
-}
-
-[System.Serializable]
-public class RoadsModel
-{
-	public RoadsDifficulty difficulty;
-	public List<SceneAndRoad> roads;
-}
-
 public class ScensesAndRoadsDatabase : MonoBehaviour {
 	public static ScensesAndRoadsDatabase database;
 	

@@ -2,6 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class SpecialRoadsModel {
+	public GameStateEnum state;
 	public SpecialRoadsType type; //特殊赛道类型
 	public SceneAndRoad startRoad; //起点赛道
 	public SceneAndRoad finishRoad; //终点赛道

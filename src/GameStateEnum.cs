@@ -1,0 +1,11 @@
+public enum GameStateEnum
+{
+	Starting,
+	Ready,
+	Gaming,
+	NormalGame,
+	HeadStarting,
+	SpecialEvent,
+	Pause,
+	Dead
+}

@@ -1,0 +1,5 @@
+public enum HeadStartType
+{
+	Cheap,
+	Expensive
+}

@@ -1,0 +1,7 @@
+public enum LabelType
+{
+	Coins,
+	Meters,
+	Scores,
+	Speed
+}

@@ -1,0 +1,9 @@
+public enum MissionStatus
+{
+	LevelTag,
+	LevelProgress,
+	TotalComplete,
+	NormalComplete,
+	DailyComplete,
+	DailyRemain
+}

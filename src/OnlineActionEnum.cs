@@ -1,0 +1,8 @@
+public enum OnlineActionEnum
+{
+	Login,
+	Logout,
+	RoomIn,
+	RoomOut,
+	FindFriends
+}

@@ -1,0 +1,5 @@
+public enum ParticleEffectType
+{
+	XffectParticleSystem,
+	UnityParticleSystem
+}

@@ -1,0 +1,8 @@
+public enum PlaneEffectType
+{
+	Flying,
+	Acceleration,
+	Injured,
+	Invincible,
+	Death
+}

@@ -1,0 +1,5 @@
+public enum PlaneTypeSelectButtonType
+{
+	Selectable,
+	CommingSoon
+}

@@ -1,0 +1,5 @@
+// PlayHaven reward kinds, parsed from the reward's name.
+public enum RewardType
+{
+	gold
+}

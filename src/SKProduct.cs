@@ -1,0 +1,10 @@
+/// <summary>
+/// A store product as the native StoreKit bridge describes it in JSON (IAPUtils).
+/// </summary>
+public class SKProduct
+{
+	public string productIdentifier;
+	public string localizedTitle;
+	public string localizedDescription;
+	public string price;
+}

@@ -1,0 +1,6 @@
+public enum SpecialRoadsType
+{
+	None,
+	BossBattle,
+	Dradon
+}

@@ -1,0 +1,9 @@
+public enum UIActivityIndicatorTag
+{
+	FacebookLogin,
+	GPGSLogin,
+	OnlineConnect,
+	OnlineCreateRoom,
+	OnlineJoinRoom,
+	OnlineFindFriends
+}

@@ -1,0 +1,28 @@
+// Stand-in for NGUI's Localization (outside library, absent here): looks keys up in the loaded language; the key itself when none is loaded.
+using System.Collections.Generic;
+
+public static class Localization
+{
+	static Dictionary<string, string> mValues = new Dictionary<string, string>();
+
+	public static string currentLanguage { get; private set; }
+
+	static Localization()
+	{
+		UnityEngine.Engine.Resetting += () => { mValues = new Dictionary<string, string>(); currentLanguage = null; };
+	}
+
+	// Host-facing: loads a language's key/value table.
+	public static void Load(string language, IDictionary<string, string> values)
+	{
+		currentLanguage = language;
+		mValues = new Dictionary<string, string>(values);
+	}
+
+	public static string Localize(string key)
+	{
+		string val;
+		if (key != null && mValues.TryGetValue(key, out val)) return val;
+		return key;
+	}
+}
