@@ -123,7 +123,6 @@ public class Achievement : MonoBehaviour
 		{
 			Debug.Log(string.Format("[{2}/{3}] Achievement[{0}] {1} is complete.", (int)key, key, _step + 1, targets.Length));
 			setReport(_step, 1); // mark the report
-			_step++;
 
 			// Exceptions from the callback are swallowed, so the remaining reached targets are
 			// still marked.
@@ -132,6 +131,8 @@ public class Achievement : MonoBehaviour
 				onComplete(key, Description);
 			}
 			catch { }
+			// Advanced after the callback: Description reads targets[step], past the end on the last step.
+			_step++;
 		}
 
 		Report();

@@ -47,12 +47,12 @@ public class FacebookGifting
                                 {
                                     if (tmpBin[gift.from_id].ToFBGift().created_time < gift.created_time)
                                     {
-                                        tmpBin[gift.from_id] = request;
+                                        tmpBin[gift.from_id] = Facebook.MiniJSON.Json.Serialize(request);   // as JSON text: the bin's XML save cannot write the dictionary (it threw and stopped the save)
                                     }
                                 }
                                 else
                                 {
-                                    tmpBin.Add(gift.from_id, request);
+                                    tmpBin.Add(gift.from_id, Facebook.MiniJSON.Json.Serialize(request));
                                 }
                                 FacebookInitialize.Utils.DeleteRequest(gift.req_id);// 删除请求
                             }

@@ -83,11 +83,12 @@ public class FacebookInitialize : MonoBehaviour
         {
             GetAppInfo(() => {
                 _IsInited = true;
+                // these need IsLoggedIn, which holds only once _IsInited is set: run them from here
+                Gifting.QueryGifts();
+                Utils.InitMyScore();
+                Utils.GetAppUserInMyFriends();
             });
             GetUserInfo();
-            Gifting.QueryGifts();
-            Utils.InitMyScore();
-            Utils.GetAppUserInMyFriends();
         }
         if (!Starting)
         {

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The bank's purchase board. It restores earlier purchases through the store (IAPUtils) and holds
-/// the coins that a purchase offered inside a PlayHaven ad gives.
-/// </summary>
+// The bank's purchase board: restores earlier purchases through the store (IAPUtils) and holds the
+// coins that a purchase offered inside a PlayHaven ad gives.
 public class InitIapBoard : MonoBehaviour
 {
 	public static InitIapBoard Singlton;
@@ -23,9 +21,7 @@ public class InitIapBoard : MonoBehaviour
 		if (Singlton == this) Singlton = null;
 	}
 
-	/// <summary>
-	/// A restored purchase stops the ads for good, as a purchase does.
-	/// </summary>
+	// A restored purchase stops the ads for good, as a purchase does.
 	public void Restore()
 	{
 		IAPUtils.Restore(delegate(string productIdentifier)

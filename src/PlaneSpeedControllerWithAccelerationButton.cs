@@ -58,7 +58,8 @@ public class PlaneSpeedControllerWithAccelerationButton : MonoBehaviour {
 		if(GamingManager.GameState == GameStateEnum.HeadStarting) {
 			TargetSpeed = GamingManager.PlaneHeadStartSpeed;
 		}
-		else if(GamingManager.GameState == GameStateEnum.Gaming || GamingManager.GameState == GameStateEnum.SpecialEvent)
+		// The run's normal state is set as NormalGame (StartCountingDown, GamingManager); Gaming is never set.
+		else if(GamingManager.GameState == GameStateEnum.Gaming || GamingManager.GameState == GameStateEnum.NormalGame || GamingManager.GameState == GameStateEnum.SpecialEvent)
 		{
 			float step = Mathf.FloorToInt(GamingManager.Plane.position.z / SpeedStepDistance) * SpeedStep;
 		    step = Mathf.Min(step, SpeedStepMax);
@@ -71,7 +72,7 @@ public class PlaneSpeedControllerWithAccelerationButton : MonoBehaviour {
 				GamingManager.CameraFollowControler.TargetDistance = GamingManager.CameraFollowControler.AccelerationDistance;
 			}
 			else {
-			    if(GamingManager.GameState == GameStateEnum.Gaming) {
+			    if(GamingManager.GameState == GameStateEnum.Gaming || GamingManager.GameState == GameStateEnum.NormalGame) {
 					GamingManager.CameraFollowControler.TargetDistance = GamingManager.CameraFollowControler.NomalGameDistance;
 				}
 				TargetSpeed = normalSpeed;

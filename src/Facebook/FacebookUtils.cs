@@ -96,6 +96,7 @@ namespace Facebook
 		public static FBGift ToFBGift(this object o)
 		{
 			Dictionary<string, object> response = o.ToFBDict();
+			if (response == null) response = o.ToString().NewFBDict();   // a request kept as JSON text in FBGiftsBin
 
 			FBGift gift = new FBGift();
 

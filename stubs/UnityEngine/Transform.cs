@@ -32,7 +32,17 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); } }
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		// Setting it turns the transform to look that way with world up kept up (Quaternion.LookRotation).
+		public Vector3 forward
+		{
+			get { return rotation * Vector3.forward; }
+			set
+			{
+				if (value.sqrMagnitude < 1e-12f) return;
+				double h = System.Math.Sqrt(value.x * value.x + value.z * value.z), deg = 180.0 / System.Math.PI;
+				rotation = Quaternion.Euler((float)(-System.Math.Atan2(value.y, h) * deg), (float)(System.Math.Atan2(value.x, value.z) * deg), 0f);
+			}
+		}
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 

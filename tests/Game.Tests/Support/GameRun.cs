@@ -4,8 +4,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 public static class GameRun
 {
@@ -36,45 +38,44 @@ public static class GameRun
 		ResetStatics();
 	}
 
-	// The game's static fields as a new process has them, taken once after every type initializer
-	// ran: values are copied back, collections and helper objects made anew, components re-added.
-	static List<KeyValuePair<FieldInfo, Func<object>>> initial;
+	// The game's static fields as a new process has them: every field back to its default, then
+	// every type initializer run again (a new process runs each at its first use). What they make
+	// (xData's manager and store, the store's message handler...) lives through the run.
+	static List<Action> initializers;
 
 	static void ResetStatics()
 	{
 		Engine.SceneLoading = null;
-		if (initial == null)
+		if (initializers == null)
 		{
-			initial = new List<KeyValuePair<FieldInfo, Func<object>>>();
+			initializers = new List<Action>();
+			List<Action> makers = new List<Action>();	// initializers that make objects run after the rest
 			foreach (Type t in typeof(GamingManager).Assembly.GetTypes())
 			{
 				if (t.ContainsGenericParameters) continue;
+				int objects = Object.FindObjectsOfType<GameObject>().Length;
 				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				bool makes = Object.FindObjectsOfType<GameObject>().Length > objects;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!f.IsLiteral && !f.IsInitOnly)
-						initial.Add(new KeyValuePair<FieldInfo, Func<object>>(f, Maker(f.GetValue(null))));
+					{
+						FieldInfo field = f;
+						object none = f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null;
+						initializers.Insert(0, () => field.SetValue(null, none));
+					}
+				if (t.TypeInitializer == null) continue;
+				DynamicMethod rerun = new DynamicMethod("rerun", null, Type.EmptyTypes, t.Module, true);
+				ILGenerator il = rerun.GetILGenerator();
+				il.Emit(OpCodes.Call, t.TypeInitializer);
+				il.Emit(OpCodes.Ret);
+				(makes ? makers : initializers).Add((Action)rerun.CreateDelegate(typeof(Action)));
 			}
+			initializers.AddRange(makers);
+			Engine.Reset();	// the objects that the first type initializers made belong to no run
 		}
-		foreach (var field in initial)
-			field.Key.SetValue(null, field.Value());
-		// xDataPrefs' type initializer makes its xData manager when the first run touches it.
-		new GameObject("xData").AddComponent<xData>();
-	}
-
-	static Func<object> Maker(object value)
-	{
-		if (value == null || value is string || value.GetType().IsValueType) return () => value;
-		Component c = value as Component;
-		if (c != null)
-		{
-			string name = c.gameObject.name;
-			Type type = c.GetType();
-			return () => new GameObject(name).AddComponent(type);
-		}
-		Array array = value as Array;
-		if (array != null) return () => array.Clone();
-		Type t = value.GetType();
-		if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return () => value;
-		return () => Activator.CreateInstance(t, true);
+		foreach (Action initialize in initializers)
+			initialize();
+		foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
+			if (go.transform.parent == null) Object.DontDestroyOnLoad(go);
 	}
 }

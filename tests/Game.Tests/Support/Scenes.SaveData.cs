@@ -1,0 +1,78 @@
+// Test support for save data, Play Games and the rate prompt: the persistent objects these jobs use.
+using System;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	/// <summary>xDataPrefs and HashPrefs as a new process starts them on the current data folder.
+	/// GameRun copies their statics back after their type initializers ran, so a later run would keep
+	/// the first run's device id and default store (xDataPrefs) or a random digest key (HashPrefs).</summary>
+	public static void SavesAsNewProcess()
+	{
+		BindingFlags s = BindingFlags.NonPublic | BindingFlags.Static;
+		typeof(xDataPrefs).GetField("uniqueIdentifier", s).SetValue(null, null);
+		xDataPrefs.Init(SystemInfo.deviceUniqueIdentifier);
+		typeof(HashPrefs).GetField("hmacsha512", s).SetValue(null, new HMACSHA512(Encoding.ASCII.GetBytes(SystemInfo.deviceUniqueIdentifier)));
+	}
+
+	/// <summary>The persistent managers that saving touches: GamingController, and ADManager with
+	/// PlayHaven's start-up (a new best score asks for a placement).</summary>
+	public static void SaveManagers()
+	{
+		SavesAsNewProcess();
+		new GameObject("GamingController").AddComponent<GamingController>();
+		GameObject ads = new GameObject("ADManager");
+		ads.AddComponent<ADManager>();
+		ads.AddComponent<PlayHaven.PlayHavenInit>();
+		Engine.Step();
+	}
+
+	public const string GpgsAchievementId = "ach-coins-100", GpgsBoardId = "board-friends";
+	public static GameObject GpgsLeaderboardButton, GpgsAchievementsButton, RateButton;
+
+	/// <summary>Play Games' start-up (kept on the first scene), an achievement (100 coins) and
+	/// the menu's leaderboard and achievements buttons.</summary>
+	public static void PlayGames()
+	{
+		SaveManagers();
+		new GameObject("Initialize").AddComponent<GameCenterInitialize>();
+		SdBuilt("AchievementManager", go => go.AddComponent<AchievementManager>().achievements =
+			new[] { new AchievementModel { key = AchievementEnum.TotalCoins, targets = new[] { 100 }, ids = new[] { GpgsAchievementId } } });
+		GpgsLeaderboardButton = new GameObject("BtnGPGS");
+		new GameObject("Label").transform.parent = GpgsLeaderboardButton.transform;
+		GpgsLeaderboardButton.transform.GetChild(0).gameObject.AddComponent<UILabel>();
+		SdBuilt("Leaderboard", go => {
+			GameCenterLeaderboard board = go.AddComponent<GameCenterLeaderboard>();
+			board.btnGPGSLeaderboard = GpgsLeaderboardButton;
+			board.leaderboardID_Android = GpgsBoardId;
+		});
+		GpgsAchievementsButton = SdBuilt("BtnAchievements", go => go.AddComponent<UIButtonAction>().action = UIButtonActionEnum.GCAchievement);
+		Engine.Step();
+	}
+
+	/// <summary>The kept rate-the-game object with its inspector values, and the menu's review button.</summary>
+	public static ReviewsView RatePrompt(int min, int count, int days)
+	{
+		ReviewsView view = null;
+		SdBuilt("Reviews", go => {
+			view = go.AddComponent<ReviewsView>();
+			view.BundleIdentifier = "com.example.flying";
+			view.Min = min; view.Count = count; view.Days = days;
+		});
+		RateButton = SdBuilt("BtnReview", go => go.AddComponent<UIButtonAction>().action = UIButtonActionEnum.Review);
+		return view;
+	}
+
+	// Built inactive so its fields are set before Awake, as a scene's are.
+	static GameObject SdBuilt(string name, Action<GameObject> build)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		build(go);
+		go.SetActive(true);
+		return go;
+	}
+}
