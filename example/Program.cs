@@ -47,7 +47,9 @@ static class Program
 		init.AddComponent<Initialize>().levelName = "MainUI";
 
 		new GameObject("GamingController").AddComponent<GamingController>();
-		new GameObject("ADManager").AddComponent<ADManager>();
+		GameObject ads = new GameObject("ADManager");
+		ads.AddComponent<ADManager>();
+		ads.AddComponent<PlayHaven.PlayHavenInit>();
 		new GameObject("MissionManager").AddComponent<MissionManager>();
 		new GameObject("AchievementManager").AddComponent<AchievementManager>();
 		new GameObject("Audio").AddComponent<AudioEffectManager>();

@@ -124,7 +124,7 @@ public class ADManager : MonoBehaviour
 	void AdMobClose()
 	{
 		Debug.Log(string.Format("[{0}] AdMob close.", IsActive));
-		if(AdMobManager.instance) { AdMobManager.instance.hide(); }   // was empty: the banner stayed up after Stop
+		if(AdMobManager.instance) { AdMobManager.instance.hide(); }
 	}
 
 	public void ChartBoostShowInterstitial(uint auto = 1)

@@ -47,7 +47,7 @@ public class FacebookGifting
                                 {
                                     if (tmpBin[gift.from_id].ToFBGift().created_time < gift.created_time)
                                     {
-                                        tmpBin[gift.from_id] = Facebook.MiniJSON.Json.Serialize(request);   // as JSON text: the bin's XML save cannot write the dictionary (it threw and stopped the save)
+                                        tmpBin[gift.from_id] = Facebook.MiniJSON.Json.Serialize(request);   // as JSON text: the bin's XML save cannot write a dictionary
                                     }
                                 }
                                 else

@@ -68,7 +68,6 @@ public class GameCenterInitialize : MonoBehaviour {
         client.callbacks.OnConnected += () => {
             Debug.Log("[GPGS] OnConnected");
             IsLoggedIn = client.connected;
-            // Nothing else reached onAuthenticate's success branch: pending achievements were never reported on sign-in.
             if (IsLoggedIn) onAuthenticate(true);
             if (callback != null) {
                 callback();

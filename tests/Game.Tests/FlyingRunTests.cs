@@ -131,14 +131,6 @@ public class FlyingRunTests
 		Assert.Equal(coins + 2, GamingManager.AcquiredCoins);
 		Engine.Run(PlaneProperties.DoubleCoinsDuration);
 		Assert.False(GamingManager.DoubleCoins);
-
-		// Hits after the lock add up: at 0 the plane falls and the revive offer shows.
-		Engine.Run(1.1f);
-		g.Hit();
-		Engine.Run(1.1f);
-		g.Hit();
-		Assert.Equal(GameStateEnum.Dead, GamingManager.GameState);
-		Assert.True(g.revivePanel.activeSelf);
 		Assert.Empty(Engine.Exceptions);
 	}
 

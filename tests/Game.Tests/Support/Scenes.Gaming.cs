@@ -212,13 +212,11 @@ public static partial class Scenes
 		foreach (SceneTypes type in new[] { SceneTypes.SceneSwicher, SceneTypes.Theme1, SceneTypes.Theme2 })
 			db.scenes.Add(new ScenesModel { type = type, scenes = new List<SceneAndRoad> { GmRoad(type + "Scene", coin, new float[0]) } });
 		db.startRoad = GmRoad("StartRoad", coin, new float[] { 6, 7, 8 });
-		db.roads = new List<RoadsModel>
-		{
-			new RoadsModel { difficulty = RoadsDifficulty.Easy, roads = new List<SceneAndRoad> { GmRoad("EasyRoad", ItemSelector.ItemType.ItemType, new float[] { 5 }) } },
-			new RoadsModel { difficulty = RoadsDifficulty.Hard, roads = new List<SceneAndRoad> { GmRoad("HardRoad", ItemSelector.ItemType.MissionType, new float[] { 5 }) } },
-			new RoadsModel { difficulty = RoadsDifficulty.Coin, roads = new List<SceneAndRoad> { GmRoad("CoinRoad", coin, new float[] { 2, 4, 6, 8 }) } },
-			new RoadsModel { difficulty = RoadsDifficulty.SpecialCoin, roads = new List<SceneAndRoad> { GmRoad("SpecialCoinRoad", coin, new float[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 }) } },
-		};
+		Func<RoadsDifficulty, ItemSelector.ItemType, float[], RoadsModel> roads = (d, kind, zs) =>
+			new RoadsModel { difficulty = d, roads = new List<SceneAndRoad> { GmRoad(d + "Road", kind, zs) } };
+		db.roads = new List<RoadsModel> { roads(RoadsDifficulty.Easy, ItemSelector.ItemType.ItemType, new float[] { 5 }),
+			roads(RoadsDifficulty.Hard, ItemSelector.ItemType.MissionType, new float[] { 5 }), roads(RoadsDifficulty.Coin, coin, new float[] { 2, 4, 6, 8 }),
+			roads(RoadsDifficulty.SpecialCoin, coin, new float[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 }) };
 		db.specialRoadModel = new SpecialRoadsModel[2];
 		int i = 0;
 		foreach (SpecialRoadsType type in new[] { SpecialRoadsType.BossBattle, SpecialRoadsType.Dradon })

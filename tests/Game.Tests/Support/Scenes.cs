@@ -32,7 +32,9 @@ public static partial class Scenes
 		init.AddComponent<FacebookInitialize>();
 		init.AddComponent<Initialize>().levelName = levelName;
 		new GameObject("GamingController").AddComponent<GamingController>();
-		new GameObject("ADManager").AddComponent<ADManager>();
+		GameObject ads = new GameObject("ADManager");
+		ads.AddComponent<ADManager>();
+		ads.AddComponent<PlayHaven.PlayHavenInit>();
 		new GameObject("MissionManager").AddComponent<MissionManager>();
 		new GameObject("AchievementManager").AddComponent<AchievementManager>();
 		return init;
