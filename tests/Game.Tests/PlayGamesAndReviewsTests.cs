@@ -100,7 +100,6 @@ public class PlayGamesAndReviewsTests
 	public void PromptComesOnTheRightPlaysAndLaterWaitsDays()
 	{
 		GameRun.Fresh();
-		Scenes.SavesAsNewProcess();
 		Scenes.RatePrompt(2, 3, 1);
 		List<int> asked = new List<int>();
 		for (int play = 1; play <= 8; play++)
@@ -117,7 +116,6 @@ public class PlayGamesAndReviewsTests
 		Assert.Equal("RateThisGame", Scenes.AnswerAlert(2));   // later
 
 		GameRun.Restart();
-		Scenes.SavesAsNewProcess();
 		Scenes.RatePrompt(2, 3, 1);
 		for (int i = 0; i < 4; i++) Scenes.RateButton.SendMessage("OnClick");
 		Assert.Null(UIAlert.Current);

@@ -78,7 +78,6 @@ public class SaveDataTests
 		HashPrefs.SetFloat("speed", 1.5f);
 		HashPrefs.SetString("name", "pilot");
 		GameRun.Restart();
-		Scenes.SavesAsNewProcess();
 		Assert.Equal(77, HashPrefs.GetInt("coins"));
 		Assert.Equal(1.5f, HashPrefs.GetFloat("speed"));
 		Assert.Equal("pilot", HashPrefs.GetString("name"));

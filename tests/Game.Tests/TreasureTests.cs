@@ -57,6 +57,7 @@ public class TreasureTests
 		Assert.False(ui.TreasureUI.activeSelf);
 
 		// A bought box costs 300; with less the bank is offered.
+		Doc.GoldCoins = 299;
 		ui.Treasure.SendMessage("OnClick");
 		Assert.Equal("BuyMoreCoins", Scenes.AnswerAlert(1));
 		Assert.False(ui.TreasureUI.activeSelf);

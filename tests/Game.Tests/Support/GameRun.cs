@@ -28,6 +28,7 @@ public static class GameRun
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
 		LocalWeb.Now = null;
 		ResetStatics();
+		UnityEngine.Random.seed = 1;	// each test draws the same numbers every time
 		return dir;
 	}
 

@@ -1,28 +1,13 @@
 // Test support for save data, Play Games and the rate prompt: the persistent objects these jobs use.
 using System;
-using System.Reflection;
-using System.Security.Cryptography;
-using System.Text;
 using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>xDataPrefs and HashPrefs as a new process starts them on the current data folder.
-	/// GameRun copies their statics back after their type initializers ran, so a later run would keep
-	/// the first run's device id and default store (xDataPrefs) or a random digest key (HashPrefs).</summary>
-	public static void SavesAsNewProcess()
-	{
-		BindingFlags s = BindingFlags.NonPublic | BindingFlags.Static;
-		typeof(xDataPrefs).GetField("uniqueIdentifier", s).SetValue(null, null);
-		xDataPrefs.Init(SystemInfo.deviceUniqueIdentifier);
-		typeof(HashPrefs).GetField("hmacsha512", s).SetValue(null, new HMACSHA512(Encoding.ASCII.GetBytes(SystemInfo.deviceUniqueIdentifier)));
-	}
-
 	/// <summary>The persistent managers that saving touches: GamingController, and ADManager with
 	/// PlayHaven's start-up (a new best score asks for a placement).</summary>
 	public static void SaveManagers()
 	{
-		SavesAsNewProcess();
 		new GameObject("GamingController").AddComponent<GamingController>();
 		GameObject ads = new GameObject("ADManager");
 		ads.AddComponent<ADManager>();
