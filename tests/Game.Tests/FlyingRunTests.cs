@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -67,6 +68,7 @@ public class FlyingRunTests
 	public void PickupsCountAndObstaclesTakeHealth()
 	{
 		GameRun.Fresh();
+		Scenes.GmManagersWithData();
 		GamingScene g = Scenes.StartGaming();
 		g.Aside();
 		float coins = GamingManager.AcquiredCoins;
@@ -77,7 +79,32 @@ public class FlyingRunTests
 
 		g.Hit();
 		Console.WriteLine("driven run: coins {0} -> {1}, health after the obstacle {2} of {3}", coins, GamingManager.AcquiredCoins, GamingManager.Planehealth, PlaneProperties.PlaneHealth);
-		Assert.Equal(PlaneProperties.PlaneHealth - 1, GamingManager.Planehealth);
+		int hurt = PlaneProperties.PlaneHealth - 1;
+		Assert.Equal(hurt, GamingManager.Planehealth);
+
+		// Moving and falling obstacles start as the plane nears (BaseItemScript's check) and take health through Health.
+		Engine.Run(GamingManager.manager.PlaneHealthRecoveryDuration);
+		DropFromSky drop = g.Obstacle<DropFromSky>(3, Vector3.up * 2, (o, m) => { o.model = m; o.eatDistance = 4; o.duration = 0.3f; o.endLocalPosition = Vector3.zero; });
+		MoveWithDirections side = g.Obstacle<MoveWithDirections>(3, Vector3.left * 3, (o, m) => { o.model = m; o.eatDistance = 100; o.speed = 2; });
+		Engine.Step();
+		Assert.Equal(2f, drop.model.localPosition.y);                         // up while the plane is 3 away
+		// Off the line: to and fro along its direction.
+		Assert.True(Engine.RunUntil(() => side.model.localPosition.x > -2.01f, 60) && Engine.RunUntil(() => side.model.localPosition.x < -2.99f, 60));
+		Assert.Equal(0f, drop.model.localPosition.y, 2);
+		Assert.Equal(hurt, GamingManager.Planehealth);
+		Engine.Run(GamingManager.manager.PlaneHealthRecoveryDuration);
+		MoveThoughPositions move = g.Obstacle<MoveThoughPositions>(2, Vector3.left * 2, (o, m) =>
+		{
+			o.model = m;
+			o.eatDistance = 9;
+			o.stepTime = 0.5f;
+			o.positions = new GameObject("Positions").transform;              // the editor's markers, dropped at Start
+			o.transformList = new List<LocalTransform> { new LocalTransform(m) { position = Vector3.zero }, new LocalTransform(m) { position = Vector3.right * 2 } };
+		});
+		// Across the line to its last position and back (yoyo), hitting the plane on the way.
+		Assert.True(Engine.RunUntil(() => move.model.localPosition.x > 1.99f, 60) && Engine.RunUntil(() => move.model.localPosition.x < -1.99f, 90));
+		Assert.True(move.positions == null);
+		Assert.Equal(hurt, GamingManager.Planehealth);
 
 		g.Place(g.items[typeof(MagnetItem)], 0.5f);
 		Engine.Run(0.5f);
@@ -95,6 +122,13 @@ public class FlyingRunTests
 		Assert.Equal(1, GamingManager.TreasureBoxCount);
 		Assert.True(GamingManager.IsInHeadStart);
 		Assert.Equal(GamingManager.manager.RushSpeed, PlaneController.SpeedStraight, 1);
+
+		// The pickups fed the missions and achievements: the coins, the magnet and the rush as items.
+		Mission[] missions = MissionManager.Singleton.GetActiveMission(false);
+		Achievement[] achievements = AchievementManager.Singleton.GetComponentsInChildren<Achievement>();
+		float c = GamingManager.AcquiredCoins;
+		Assert.Equal(new[] { c, c, 2, 1 }, new[] { MissionEnum.TotalCoins, MissionEnum.OneCoins, MissionEnum.OneItems, MissionEnum.OneItemMagnet }.Select(k => missions.Single(m => m.key == k).current));
+		Assert.Equal(new[] { c, 2, 1 }, new[] { AchievementEnum.TotalCoins, AchievementEnum.TotalItems, AchievementEnum.TotalItemMagnet }.Select(k => achievements.Single(a => a.key == k).current));
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -1,5 +1,5 @@
 // Test support: the Gaming scene and the additive GameOver scene, built from the game's own components with blank art.
-// API: Scenes.StartGaming(coins) loads Gaming as the play button does (managers made, Gaming/GameOver filled on load) and returns Scenes.G after the countdown: its objects, prefabs, Place(prefab, ahead) and Aside().
+// API: Scenes.StartGaming(coins) loads Gaming as the play button does (managers made, Gaming/GameOver filled on load) and returns Scenes.G after the countdown: its objects, prefabs, Place(prefab, ahead), Obstacle<T>(...) and Aside().
 using System;
 using System.Collections.Generic;
 using PathologicalGames;
@@ -27,6 +27,23 @@ public class GamingScene
 	{
 		UnityEngine.Object.Instantiate(obstacle, GamingManager.Plane.position + new Vector3(0, 0, 0.4f), Quaternion.identity);
 		Engine.Run(0.3f);
+	}
+
+	// A moving or falling obstacle as a road carries it: T on a root at z ahead on the plane's line, its model (a trigger
+	// with Health, reaching 0.5 around) at local position at; set fills T's fields (model, ...) before it starts.
+	public T Obstacle<T>(float ahead, Vector3 at, Action<T, Transform> set) where T : BaseItemScript
+	{
+		GameObject root = new GameObject(typeof(T).Name);
+		root.SetActive(false);
+		root.transform.position = GamingManager.Plane.position + new Vector3(0, 0, ahead);
+		GameObject model = new GameObject("Model");
+		model.transform.parent = root.transform;
+		model.transform.localPosition = at;
+		model.AddComponent<SphereCollider>().isTrigger = true;
+		model.AddComponent<Health>();
+		set(root.AddComponent<T>(), model.transform);
+		root.SetActive(true);
+		return root.GetComponent<T>();
 	}
 
 	// Spawns an item prefab from the "Items" pool at z ahead of the plane on its line, as an ItemSelector would.
@@ -80,6 +97,17 @@ public static partial class Scenes
 		if (!Engine.RunUntil(() => Loaded.Contains("GameOver") && Time.timeScale == 1f, 300)) throw new Exception("Gaming did not load");
 		Engine.Run(3.1f);
 		return G;
+	}
+
+	// The mission and achievement managers with MissionData/AchievementData, every normal mission active; before StartGaming.
+	public static void GmManagersWithData()
+	{
+		GameObject mm = GmOff("MissionManager"), am = GmOff("AchievementManager");
+		mm.AddComponent<MissionManager>().missions = MissionData();
+		mm.GetComponent<MissionManager>().maxMissionNum = 100;
+		am.AddComponent<AchievementManager>().achievements = AchievementData();
+		mm.SetActive(true);
+		am.SetActive(true);
 	}
 
 	// An object under parent, inactive (set fields first) unless active; with a component T.
