@@ -2,8 +2,8 @@ public enum GameStateEnum
 {
 	Starting,
 	Ready,
-	Gaming,
 	NormalGame,
+	Gaming = NormalGame,	// the speed controller reads the normal run state under this name
 	HeadStarting,
 	SpecialEvent,
 	Pause,

@@ -58,8 +58,7 @@ public class PlaneSpeedControllerWithAccelerationButton : MonoBehaviour {
 		if(GamingManager.GameState == GameStateEnum.HeadStarting) {
 			TargetSpeed = GamingManager.PlaneHeadStartSpeed;
 		}
-		// The run's normal state is set as NormalGame (StartCountingDown, GamingManager); Gaming is never set.
-		else if(GamingManager.GameState == GameStateEnum.Gaming || GamingManager.GameState == GameStateEnum.NormalGame || GamingManager.GameState == GameStateEnum.SpecialEvent)
+		else if(GamingManager.GameState == GameStateEnum.Gaming || GamingManager.GameState == GameStateEnum.SpecialEvent)
 		{
 			float step = Mathf.FloorToInt(GamingManager.Plane.position.z / SpeedStepDistance) * SpeedStep;
 		    step = Mathf.Min(step, SpeedStepMax);
@@ -72,7 +71,7 @@ public class PlaneSpeedControllerWithAccelerationButton : MonoBehaviour {
 				GamingManager.CameraFollowControler.TargetDistance = GamingManager.CameraFollowControler.AccelerationDistance;
 			}
 			else {
-			    if(GamingManager.GameState == GameStateEnum.Gaming || GamingManager.GameState == GameStateEnum.NormalGame) {
+			    if(GamingManager.GameState == GameStateEnum.Gaming) {
 					GamingManager.CameraFollowControler.TargetDistance = GamingManager.CameraFollowControler.NomalGameDistance;
 				}
 				TargetSpeed = normalSpeed;
