@@ -2,7 +2,6 @@
 // delay) and, kept beside it, PlayHaven's start-up with the no-stop placements, SponsorPay and the promo
 // handler on its content requester; MainUI holds the bank's purchase board, its restore button and ad buttons.
 using System;
-using System.Reflection;
 using UnityEngine;
 using PlayHaven;
 using Object = UnityEngine.Object;
@@ -16,12 +15,6 @@ public static partial class Scenes
 	public static ADManager AdsFirst(int delayStart)
 	{
 		Install();
-		// GameRun's first run also leaves the handler that IAPUtils' own initializer made: the one IAPUtils
-		// uses is kept alone, and it starts (keeping itself) before the first scene loads.
-		object handler = typeof(IAPUtils).GetField("iapHandler", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-		foreach (IAPMessageHandler h in Object.FindObjectsOfType<IAPMessageHandler>())
-			if (h != handler) Object.DestroyImmediate(h.gameObject);
-		Engine.Step();
 		Application.LoadLevel("Initialize");
 		GameObject skills = new GameObject("SkillsDatabase");
 		skills.AddComponent<SkillsDatabase>().skills = new TrainSkillModel[0];
