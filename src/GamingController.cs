@@ -63,8 +63,8 @@ public class GamingController : MonoBehaviour
 	
 	/// <summary>
 	/// When nothing is stored, slot 0 gets a default hangar with four parts, marked for play, and
-	/// the other slots stay null. This getter does not save that array; it is saved only by
-	/// SavePlaneHangarModels.
+	/// the other slots stay null. The getter saves that default array (SavePlaneHangarModels) with the
+	/// starter parts, so both are built once.
 	/// </summary>
 	public static HangarModel[] PlaneHangarModel
 	{
@@ -162,6 +162,8 @@ public class GamingController : MonoBehaviour
 					models.Add(rightPetalModel3);
 					
 					xDataPrefs.SetClassInstance<List<PlanePartModel>>("PlaneParts", models);
+					
+					SavePlaneHangarModels();
 				}
 			}
 			

@@ -536,6 +536,8 @@ public class GamingManager : MonoBehaviour
 		public static void StopHeadStartCoroutine()
 		{
 			manager.StopCoroutine("HeadStartCoroutine");
+			manager.isInHeadStart = false;
+			AudioController.StopPlayingEffect(manager.headStartAudio);
 			if (null != EffectManager)
 			{
 				EffectManager.StopPlayingPlaneEffectsInChildren( PlaneEffectType.Invincible);

@@ -185,7 +185,7 @@ public class ICT
 	{
 		if (this.AlreadyClosed()) return;
 
-		if (!this.Enabled)
+		if (!this.Enabled || this.isPause)
 		{
 			if (this.isPause)
 			{

@@ -85,6 +85,7 @@ public class MusicManager : MonoBehaviour
         _audio.Play();
         SetFilter(enableFilters);
         //do fade in
+        tweener.to = volume;
         tweener.Reset();
         tweener.onFinished = null;
         tweener.Play(true);

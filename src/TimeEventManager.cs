@@ -104,7 +104,7 @@ public sealed class TimeEventHelper : MonoBehaviour
             if (shouldEventTriggered) {
                 eventModel.onEventTriggered(eventModel);
                 if (eventModel.repeat) {
-                    if (eventModel.repeatFinishedCount <= eventModel.repeatCount || eventModel.repeatCount == -1) {
+                    if (eventModel.repeatFinishedCount < eventModel.repeatCount || eventModel.repeatCount == -1) {
                         eventModel.repeatFinishedCount++;
                         eventModel.endTime += eventModel.duration;
                         continue;

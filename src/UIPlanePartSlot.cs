@@ -37,7 +37,8 @@ public class UIPlanePartSlot : MonoBehaviour
 	protected void Replace(InvGameItem i)
 	{
 		NGUITools.PlaySound(changeSound);
-        ConstractorController.Equipment.Replace(item.baseItem.slot, i);
+        InvGameItem off = ConstractorController.Equipment.Replace(item.baseItem.slot, i);
+        if (off != null) off.ItemNum++;
 	}
 
 	void Update()

@@ -50,6 +50,9 @@ public class AudioAndMenuTests
 		slider.AddComponent<UIMusicVolume>();
 		slider.GetComponent<UISlider>().sliderValue = 0.5f;
 		Assert.Equal(0.5f, music.volume);
+		AudioController.PlayMusic(menu, 0.6f, 1f, false);                    // a new tune fades in to its own volume
+		Engine.Run(1f);
+		Assert.Equal(0.3f, music.volume, 3);
 
 		// Effects: a looping one stops with its object, a one-shot one plays once.
 		GameObject engineSound = With<PlayAudioOnEnable>("Engine", p => { p.audioClip = engine; p.loopEffect = true; });

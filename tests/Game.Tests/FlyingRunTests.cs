@@ -244,6 +244,22 @@ public class FlyingRunTests
 		Engine.Run(GamingManager.HeadStartEndDuration);
 		Assert.False(GamingManager.HeadStartInvincible);
 		Assert.Equal(4f, PlaneController.SpeedStraight, 1);
+
+		// A boost (here a rush) that runs into a boss or dragon ends there, its looping sound with it; a later rush boosts again.
+		SceneLoader.Loader.specialEventTrigger = 1;
+		Assert.True(Engine.RunUntil(() => ActiveRoads().Any(r => r.GetComponentInChildren<SpecialEvent>() != null && r.position.z < Z + 15), 3000));
+		SceneLoader.Loader.specialEventTrigger = 1000;
+		g.Place(g.items[typeof(RushItem)], 1.5f);
+		Engine.Run(0.5f);
+		AudioSource sound = UnityEngine.Object.FindObjectOfType<AudioEffectManager>().GetComponents<AudioSource>().Single(s => s.clip == GamingManager.manager.headStartAudio);
+		Assert.True(GamingManager.IsInHeadStart && sound.isPlaying);
+		Assert.True(Engine.RunUntil(() => GamingManager.GameState == GameStateEnum.SpecialEvent, 3000));
+		Assert.False(GamingManager.IsInHeadStart || sound.isPlaying);
+		g.Aside();
+		Assert.True(Engine.RunUntil(() => GamingManager.GameState == GameStateEnum.NormalGame, 3000));
+		g.Place(g.items[typeof(RushItem)], 1.5f);
+		Engine.Run(1f);
+		Assert.Equal(GamingManager.manager.RushSpeed, PlaneController.SpeedStraight, 1);
 		Assert.Empty(Engine.Exceptions);
 	}
 }

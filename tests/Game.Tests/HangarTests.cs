@@ -123,6 +123,7 @@ public class HangarTests
 		Assert.Equal(65540, header.partID);
 		Assert.Equal(InvGameItem.Quality.Green, header.quanlty);
 		Assert.Equal(0, Owned(65540, InvGameItem.Quality.Green));
+		Assert.Equal(1, Owned(65541, InvGameItem.Quality.White));   // the header that came off is owned again
 		Assert.Equal(3.5f, PlaneProperties.BasePlaneSpeed);
 
 		// Paint with the next colour (100 coins) and save after the confirm.
@@ -150,11 +151,12 @@ public class HangarTests
 		Assert.Equal(4, Owned(65540, InvGameItem.Quality.White));
 		Assert.Equal(0, Owned(65540, InvGameItem.Quality.Green));
 
-		// Unequipping takes the part off the saved plane.
+		// Unequipping takes the part off the saved plane and back to the owned parts.
 		Slot(ui, "White Part5").transform.Find("Use").gameObject.SendMessage("OnClick");
 		Engine.Step(2);
 		Assert.Equal(3, SavedHangars()[0].PlaneParts.Length);
 		Assert.DoesNotContain(SavedHangars()[0].PlaneParts, p => p.partID == 65541);
+		Assert.Equal(1, Owned(65541, InvGameItem.Quality.White));
 
 		// Another body: the old parts go back to the owned parts, the plane has none.
 		ui.SelectType.SendMessage("OnClick");

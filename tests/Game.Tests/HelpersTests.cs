@@ -20,6 +20,11 @@ public class HelpersTests
 		Assert.Equal(0, fired);
 		Engine.Run(2f);
 		Assert.Equal(1, fired);
+		// A repeating one fires once, then repeatCount more times.
+		events.GetMethod("AddTimeEvent", new[] { typeof(float), typeof(bool), typeof(int), typeof(Action<TimeEventModel>) })
+			.Invoke(null, new object[] { 1f, true, 2, (Action<TimeEventModel>)(e => fired++) });
+		Engine.Run(5f);
+		Assert.Equal(4, fired);
 
 		// RandomList: the items that pass the filter, each once, in some order; ToString2 pads the time.
 		List<int> picked = new[] { 1, 2, 3, 4, 5, 6 }.RandomList(i => i % 2 == 0);
@@ -79,6 +84,18 @@ public class HelpersTests
 		Engine.Run(1.1f);
 		Assert.Equal(2, idle);
 		Assert.Equal(1, once);
+
+		// A paused timer holds its time and runs on from there when started again.
+		idler.Start();
+		Engine.Run(0.6f);
+		idler.Pause();
+		Engine.Run(2f);
+		Assert.Equal(2, idle);
+		idler.Start();
+		Engine.Run(0.3f);
+		Assert.Equal(2, idle);
+		Engine.Run(0.3f);
+		Assert.Equal(3, idle);
 	}
 
 	// A part prefab: a mesh of n vertices along x, placed at z, with its own material.

@@ -38,6 +38,11 @@ public class TreasureTests
 		Assert.False(GameOverController.controller.treasurePanel.activeSelf);
 		Assert.True(g.gameOverPanel.activeSelf);
 		Assert.Empty(Engine.Exceptions);
+
+		// The parts won stay in the next run: the default hangar was saved, not built again over them.
+		GameRun.Restart();
+		Scenes.HangarStart();
+		Assert.Equal(parts, SavedParts(InvGameItem.Quality.Blue));
 	}
 
 	[Fact]
