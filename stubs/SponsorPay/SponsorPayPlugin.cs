@@ -1,4 +1,4 @@
-// Stand-in for the SponsorPay SDK's Unity plug-in (outside library, absent here): calls recorded, no offers; coins only as SponsorPayStandIn hands them in.
+// Stand-in for the SponsorPay SDK's Unity plug-in (outside library, absent here): calls recorded, no offers unless SponsorPayStandIn has video offers; coins only as it hands them in.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -45,7 +45,7 @@ namespace SponsorPay
 		public void RequestBrandEngageOffers(string currencyName, bool queryVCS)
 		{
 			SponsorPayStandIn.Log.Add("RequestBrandEngageOffers " + currencyName);
-			ServiceLater.Run(() => { if (OnBrandEngageRequestResponseReceived != null) OnBrandEngageRequestResponseReceived(false); });
+			ServiceLater.Run(() => { if (OnBrandEngageRequestResponseReceived != null) OnBrandEngageRequestResponseReceived(SponsorPayStandIn.VideoOffers); });
 		}
 
 		public void StartBrandEngage() { SponsorPayStandIn.Log.Add("StartBrandEngage"); }
@@ -62,16 +62,18 @@ public class SponsorPayPluginMonoBehaviour : MonoBehaviour
 	}
 }
 
-// Stand-in-only host API for the SponsorPay stand-in: coins earned outside the game (answered by the next delta-of-coins request) and the calls recorded.
+// Stand-in-only host API for the SponsorPay stand-in: coins earned outside the game (answered by the next delta-of-coins request),
+// whether video offers are available (none by default) and the calls recorded.
 public static class SponsorPayStandIn
 {
 	public static double PendingCoins;
+	public static bool VideoOffers;
 	public static int Transactions;
 	public static readonly List<string> Log = new List<string>();
 
 	static SponsorPayStandIn()
 	{
-		Engine.Resetting += () => { PendingCoins = 0; Transactions = 0; Log.Clear(); SponsorPayPluginMonoBehaviour.PluginInstance = null; };
+		Engine.Resetting += () => { PendingCoins = 0; VideoOffers = false; Transactions = 0; Log.Clear(); SponsorPayPluginMonoBehaviour.PluginInstance = null; };
 	}
 
 	public static void EarnCoins(double coins) { PendingCoins += coins; }

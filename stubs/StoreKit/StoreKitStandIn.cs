@@ -12,7 +12,7 @@ public static class StoreKitStandIn
 {
 	public class Call { public string name, product, returnObject, successMethod, failMethod; }
 
-	// Stand-in only: the store calls the game made. None is ever answered with success.
+	// Stand-in only: the store calls the game made. None is ever answered with success; payments and restores fail.
 	public static readonly List<Call> Calls = new List<Call>();
 
 	delegate void NativeCall(IntPtr call, IntPtr a, IntPtr b, IntPtr c, IntPtr d);
@@ -38,7 +38,11 @@ public static class StoreKitStandIn
 
 	static void Received(IntPtr call, IntPtr a, IntPtr b, IntPtr c, IntPtr d)
 	{
-		Calls.Add(new Call { name = Marshal.PtrToStringUTF8(call), product = Marshal.PtrToStringUTF8(a), returnObject = Marshal.PtrToStringUTF8(b),
-			successMethod = Marshal.PtrToStringUTF8(c), failMethod = Marshal.PtrToStringUTF8(d) });
+		Call made = new Call { name = Marshal.PtrToStringUTF8(call), product = Marshal.PtrToStringUTF8(a), returnObject = Marshal.PtrToStringUTF8(b),
+			successMethod = Marshal.PtrToStringUTF8(c), failMethod = Marshal.PtrToStringUTF8(d) };
+		Calls.Add(made);
+		// A payment or restore fails on a later frame, as the native store reports a failed payment to the return object.
+		if (made.name == "payTheProduct" || made.name == "restore")
+			ServiceLater.Run(() => GameObject.Find(made.returnObject).SendMessage("OnIAPError", "PaymentFailed"));
 	}
 }

@@ -70,7 +70,18 @@ public class AdsAndPurchaseTests
 		vcs.AddComponent<SponsorPayAction>().action = SponsorPayAction.Action.VCS;
 		GameObject wall = new GameObject("OfferWall");
 		wall.AddComponent<SponsorPayAction>().action = SponsorPayAction.Action.OW;
+		GameObject video = new GameObject("Video");
+		video.AddComponent<SponsorPayAction>().action = SponsorPayAction.Action.MBE;
 		Engine.Step();
+
+		// A video starts only when the service has offers.
+		video.SendMessage("OnClick");
+		Engine.Step(3);
+		Assert.DoesNotContain("StartBrandEngage", SponsorPayStandIn.Log);
+		SponsorPayStandIn.VideoOffers = true;
+		video.SendMessage("OnClick");
+		Engine.Step(3);
+		Assert.Contains("StartBrandEngage", SponsorPayStandIn.Log);
 
 		int coins = Coins;
 		SponsorPayStandIn.EarnCoins(40);
@@ -104,10 +115,14 @@ public class AdsAndPurchaseTests
 
 		restore.SetActive(true);   // the button hides itself at Awake; shown here as the bank would on a store platform
 		restore.SendMessage("OnClick");
+		Engine.Step(2);
+		Assert.Equal("PaymentFailed", Scenes.AnswerAlert(0));   // the store's failure answer, shown by the restore
 		Scenes.AdButton("offer").SendMessage("OnClick");
 		Assert.True(PlayHavenStandIn.PresentPurchase("coins_pack"));
+		Assert.True(PlayHavenStandIn.PresentPurchase("coins_big"));
 		Engine.Run(2);
-		Assert.Equal(new[] { "restore", "payTheProduct" }, StoreKitStandIn.Calls.Select(c => c.name));
+		Assert.Equal(new[] { "restore", "payTheProduct", "payTheProduct" }, StoreKitStandIn.Calls.Select(c => c.name));
+		Assert.Equal(new[] { null, "coins_pack", "coins_big" }, StoreKitStandIn.Calls.Select(c => c.product));
 		Assert.Equal(coins, Coins);
 		Assert.False(ads.IsStop);
 		Assert.Empty(PlayHavenStandIn.Tracked);
@@ -118,7 +133,7 @@ public class AdsAndPurchaseTests
 		GameObject.Find(pay.returnObject).SendMessage(pay.successMethod, pay.product);
 		Assert.Equal(coins + 300, Coins);
 		Assert.True(ads.IsStop);
-		Assert.Equal(new[] { "coins_pack:Buy" }, PlayHavenStandIn.Tracked);
+		Assert.Equal(new[] { "coins_big:Buy" }, PlayHavenStandIn.Tracked);
 		Assert.Empty(Engine.Exceptions);
 	}
 
