@@ -5,7 +5,6 @@ using UnityEngine;
 /// InvAttachmentPoint for its slot (the point's default child when the slot is empty), and the
 /// body's paint is put on every renderer of the plane.
 /// </summary>
-[AddComponentMenu("NGUI/Examples/Equipment")]
 public class InvEquipment : MonoBehaviour
 {
 	InvGameItem[] mItems;

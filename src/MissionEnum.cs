@@ -23,7 +23,5 @@ public enum MissionEnum
 	Star3,
 	FacebookShare,
 	FacebookInvite,
-	DailyMissionItem1,
-	DailyMissionItem2,
-	DailyMissionItem3
+	DailyMissionItem1
 }

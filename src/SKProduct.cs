@@ -3,8 +3,4 @@
 /// </summary>
 public class SKProduct
 {
-	public string productIdentifier;
-	public string localizedTitle;
-	public string localizedDescription;
-	public string price;
 }

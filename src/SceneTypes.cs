@@ -7,6 +7,5 @@ public enum SceneTypes
 	SceneSwicher,
 	Theme1,
 	Theme2,
-	Theme3,
 	Last_Do_Not_Use
 }

@@ -4,11 +4,11 @@ using UnityEngine;
 
 /// <summary>
 /// The busy indicator. Each tag is one thing being waited for; the view (Current) stays while any
-/// tag is shown. A tag shown with a timeout above 0 hides itself after that many seconds.
+/// tag is shown. A tag stays until it is hidden; the timeout is not used (every caller passes 0).
 /// </summary>
 public static class UIActivityIndicator
 {
-	private static Dictionary<UIActivityIndicatorTag, ICT> shown = new Dictionary<UIActivityIndicatorTag, ICT>();
+	private static HashSet<UIActivityIndicatorTag> shown = new HashSet<UIActivityIndicatorTag>();
 
 	public static GameObject Current { get; private set; }
 
@@ -24,19 +24,9 @@ public static class UIActivityIndicator
 			Object.DontDestroyOnLoad(Current);
 		}
 
-		if (shown.ContainsKey(tag)) return false;
+		if (shown.Contains(tag)) return false;
 
-		ICT timer = null;
-		if (timeout > 0f)
-		{
-			timer = InitCoroutine.Timer(timeout, delegate
-			{
-				shown[tag] = null;	// the firing timer closes itself
-				Hide(tag);
-			}, ICTType.Once, true);
-			timer.Start();
-		}
-		shown.Add(tag, timer);
+		shown.Add(tag);
 
 		return true;
 	}
@@ -46,11 +36,7 @@ public static class UIActivityIndicator
 	/// </summary>
 	public static bool Hide(UIActivityIndicatorTag tag)
 	{
-		ICT timer;
-		if (!shown.TryGetValue(tag, out timer)) return false;
-
-		shown.Remove(tag);
-		if (timer != null && !timer.IsClosed) timer.Close();
+		if (!shown.Remove(tag)) return false;
 
 		if (shown.Count == 0) Kill();
 
@@ -62,10 +48,6 @@ public static class UIActivityIndicator
 	/// </summary>
 	public static void Kill()
 	{
-		foreach (ICT timer in shown.Values)
-		{
-			if (timer != null && !timer.IsClosed) timer.Close();
-		}
 		shown.Clear();
 
 		if (Current != null) Object.Destroy(Current);

@@ -11,7 +11,6 @@ public static class FBStandIn
 	public static string AppId, UserId, UserName;
 	public static readonly Dictionary<string, string> Friends = new Dictionary<string, string>();   // friends who play: id -> name
 	public static bool InitFails;        // FB.Init never answers (the game's own timeout then runs)
-	public static bool Cancels;          // the user cancels the login, request and feed dialogs
 	public static bool LoggedIn { get; internal set; }
 	public static readonly HashSet<string> Permissions = new HashSet<string>();
 	public static readonly Dictionary<string, long> Scores = new Dictionary<string, long>();   // user id -> score in this app
@@ -33,7 +32,7 @@ public static class FBStandIn
 		SetUser(user.Count > 0 ? user[0].Key : "1000", user.Count > 0 ? user[0].Value : "Local Player");
 		Friends.Clear();
 		foreach (var f in Pairs(Environment.GetEnvironmentVariable("FB_STANDIN_FRIENDS"))) Friends[f.Key] = f.Value;
-		InitFails = Cancels = LoggedIn = false;
+		InitFails = LoggedIn = false;
 		Permissions.Clear(); Scores.Clear(); Requests.Clear(); Feeds.Clear(); Log.Clear();
 		lastId = 0;
 	}
@@ -97,11 +96,8 @@ public static class FBStandIn
 	internal static object Login(string scope)
 	{
 		Log.Add("Login " + scope);
-		if (!Cancels)
-		{
-			LoggedIn = true;
-			foreach (var p in (scope ?? "").Split(',')) if (p.Trim() != "") Permissions.Add(p.Trim());
-		}
+		LoggedIn = true;
+		foreach (var p in (scope ?? "").Split(',')) if (p.Trim() != "") Permissions.Add(p.Trim());
 		return new Dictionary<string, object> { { "is_logged_in", LoggedIn }, { "user_id", FB.UserId }, { "access_token", FB.AccessToken } };
 	}
 
@@ -139,7 +135,6 @@ public static class FBStandIn
 			case "POST me/feed":
 				return Post(form, false);
 		}
-		if (method == HttpMethod.GET && path == AppId + "/scores") return Data(ScoreList(id => true));
 		if (method == HttpMethod.DELETE && Requests.RemoveAll(r => (string)r["id"] == path) > 0) return "true";
 		return Error(803, "(#803) Unknown path: " + path);
 	}
@@ -191,7 +186,7 @@ public static class FBStandIn
 		Log.Add("AppRequest " + message);
 		if (!LoggedIn) return Error(2500, "An active access token must be used.");
 		var recipients = to ?? Friends.Keys.ToArray();   // the dialog picks every friend when the game names none
-		if (Cancels || recipients.Length == 0) return new Dictionary<string, object> { { "cancelled", true } };
+		if (recipients.Length == 0) return new Dictionary<string, object> { { "cancelled", true } };
 		string id = (++lastId).ToString();
 		foreach (var r in recipients) AddRequest(id, UserId, r, message, data ?? "", title ?? "");
 		return new Dictionary<string, object> { { "request", id }, { "to", recipients.ToList() } };
@@ -201,7 +196,6 @@ public static class FBStandIn
 	{
 		Log.Add("Feed " + post.GetValueOrDefault("link"));
 		if (!LoggedIn) return Error(2500, "An active access token must be used.");
-		if (dialog && Cancels) return new Dictionary<string, object> { { "cancelled", true } };
 		if (!dialog && !Permissions.Contains("publish_actions")) return Error(200, "(#200) Requires extended permission: publish_actions");
 		Feeds.Add(new Dictionary<string, string>(post));
 		return new Dictionary<string, object> { { "id", UserId + "_" + (++lastId) } };

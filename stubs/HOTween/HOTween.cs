@@ -70,13 +70,8 @@ namespace Holoville.HOTween {
 
 	// The hidden persistent object whose frames drive every tween.
 	internal class HOTweenHost : MonoBehaviour {
-		float lastRealTime = -1;
-
 		void Update() {
 			HOTween.Tick(UpdateType.Update, Time.deltaTime);
-			float now = Time.realtimeSinceStartup;
-			HOTween.Tick(UpdateType.TimeScaleIndependentUpdate, lastRealTime < 0 ? 0 : now - lastRealTime);
-			lastRealTime = now;
 		}
 
 		void FixedUpdate() {

@@ -10,8 +10,7 @@ namespace Holoville.HOTween {
 
 	public enum LoopType { Restart, Yoyo, YoyoInverse }
 
-	// TimeScaleIndependentUpdate runs on real time, ignoring Time.timeScale.
-	public enum UpdateType { Update, FixedUpdate, TimeScaleIndependentUpdate }
+	public enum UpdateType { Update, FixedUpdate }
 
 	// Both kinds tween from the current values to the given ones.
 	public enum TweenType { To, Standard }

@@ -5,17 +5,14 @@ public static class Localization
 {
 	static Dictionary<string, string> mValues = new Dictionary<string, string>();
 
-	public static string currentLanguage { get; private set; }
-
 	static Localization()
 	{
-		UnityEngine.Engine.Resetting += () => { mValues = new Dictionary<string, string>(); currentLanguage = null; };
+		UnityEngine.Engine.Resetting += () => { mValues = new Dictionary<string, string>(); };
 	}
 
 	// Host-facing: loads a language's key/value table.
 	public static void Load(string language, IDictionary<string, string> values)
 	{
-		currentLanguage = language;
 		mValues = new Dictionary<string, string>(values);
 	}
 

@@ -6,10 +6,7 @@ public class UICheckbox : MonoBehaviour
 	public delegate void OnStateChange(bool state);
 
 	public bool startsChecked = true;
-	public UIWidget checkSprite;
-	public Transform radioButtonRoot;
 	public GameObject eventReceiver;
-	public string functionName = "OnActivate";
 	public OnStateChange onStateChange;
 
 	bool mChecked = true;
@@ -31,8 +28,6 @@ public class UICheckbox : MonoBehaviour
 	void OnClick()
 	{
 		if (!enabled) return;
-		// A checked radio button stays checked when clicked again.
-		if (radioButtonRoot != null && isChecked) return;
 		isChecked = !isChecked;
 	}
 
@@ -40,17 +35,9 @@ public class UICheckbox : MonoBehaviour
 	{
 		if (mChecked == state) return;
 		mChecked = state;
-		if (state && radioButtonRoot != null)
-		{
-			foreach (UICheckbox cb in radioButtonRoot.GetComponentsInChildren<UICheckbox>())
-			{
-				if (cb != this && cb.radioButtonRoot == radioButtonRoot) cb.isChecked = false;
-			}
-		}
-		if (checkSprite != null) checkSprite.alpha = state ? 1f : 0f;
 		if (onStateChange != null) onStateChange(state);
 		// With no receiver set, the checkbox's own object hears the change.
 		GameObject receiver = eventReceiver != null ? eventReceiver : gameObject;
-		if (!string.IsNullOrEmpty(functionName)) receiver.SendMessage(functionName, state, SendMessageOptions.DontRequireReceiver);
+		receiver.SendMessage("OnActivate", state, SendMessageOptions.DontRequireReceiver);
 	}
 }

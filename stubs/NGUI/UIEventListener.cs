@@ -7,16 +7,10 @@ public class UIEventListener : MonoBehaviour
 	public delegate void BoolDelegate(GameObject go, bool state);
 
 	public VoidDelegate onClick;
-	public VoidDelegate onDoubleClick;
 	public BoolDelegate onPress;
-	public BoolDelegate onHover;
-	public BoolDelegate onSelect;
 
 	void OnClick() { if (onClick != null) onClick(gameObject); }
-	void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
 	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-	void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
-	void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
 
 	public static UIEventListener Get(GameObject go)
 	{

@@ -1,17 +1,11 @@
-// Stand-in for NGUI's UIGrid (outside library, absent here): lays its children out in rows or columns of fixed cells.
+// Stand-in for NGUI's UIGrid (outside library, absent here): lays its active children out in a row of fixed cells.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool sorted;
-	public bool hideInactive = true;
 	public bool repositionNow;
 
 	void Start() { Reposition(); }
@@ -32,22 +26,15 @@ public class UIGrid : MonoBehaviour
 		for (int i = 0; i < myTrans.childCount; ++i)
 		{
 			Transform t = myTrans.GetChild(i);
-			if (t != null && (!hideInactive || t.gameObject.activeSelf)) list.Add(t);
+			if (t != null && t.gameObject.activeSelf) list.Add(t);
 		}
-		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 
-		int x = 0, y = 0;
+		int x = 0;
 		foreach (Transform t in list)
 		{
 			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, z)
-				: new Vector3(cellWidth * y, -cellHeight * x, z);
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
+			t.localPosition = new Vector3(cellWidth * x, 0f, z);
+			++x;
 		}
 	}
 }

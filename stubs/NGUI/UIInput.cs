@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIInput (outside library, absent here): holds the typed text; OnInput messages type into it, Enter submits.
+// Stand-in for NGUI's UIInput (outside library, absent here): holds the typed text and the submit handler.
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
@@ -16,17 +16,6 @@ public class UIInput : MonoBehaviour
 		{
 			mText = value ?? string.Empty;
 			if (label != null) label.text = mText;
-		}
-	}
-
-	// Typed characters as NGUI's camera sends them: '\b' deletes, '\n' or '\r' submits.
-	void OnInput(string input)
-	{
-		foreach (char c in input)
-		{
-			if (c == '\b') { if (mText.Length > 0) text = mText.Substring(0, mText.Length - 1); }
-			else if (c == '\n' || c == '\r') { if (onSubmit != null) onSubmit(mText); }
-			else text = mText + c;
 		}
 	}
 }

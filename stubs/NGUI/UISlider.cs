@@ -4,7 +4,6 @@ using UnityEngine;
 public class UISlider : MonoBehaviour
 {
 	public GameObject eventReceiver;
-	public string functionName = "OnSliderChange";
 	float mValue = 1f;
 
 	public float sliderValue
@@ -17,7 +16,7 @@ public class UISlider : MonoBehaviour
 			mValue = v;
 			// With no receiver set, the slider's own object hears the change.
 			GameObject receiver = eventReceiver != null ? eventReceiver : gameObject;
-			if (!string.IsNullOrEmpty(functionName)) receiver.SendMessage(functionName, v, SendMessageOptions.DontRequireReceiver);
+			receiver.SendMessage("OnSliderChange", v, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

@@ -4,19 +4,11 @@ using AnimationOrTween;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
-	public enum Style { Once, Loop, PingPong }
-
 	public delegate void OnFinished(UITweener tween);
 
-	public Method method = Method.Linear;
-	public Style style = Style.Once;
 	public bool ignoreTimeScale = true;
 	public float delay;
 	public float duration = 1f;
-	public int tweenGroup;
-	public GameObject eventReceiver;
-	public string callWhenFinished;
 	public OnFinished onFinished;
 
 	float mFactor;
@@ -39,24 +31,12 @@ public abstract class UITweener : MonoBehaviour
 		if (time < mStartTime) return;
 
 		mFactor += mDir * (duration > 0f ? 1f / duration : 1000f) * dt;
-		if (style == Style.Loop)
-		{
-			mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (mFactor > 1f) { mFactor = 2f - mFactor; mDir = -1; }
-			else if (mFactor < 0f) { mFactor = -mFactor; mDir = 1; }
-		}
-
-		if (style == Style.Once && (mDir > 0 ? mFactor >= 1f : mFactor <= 0f))
+		if (mDir > 0 ? mFactor >= 1f : mFactor <= 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			int plays = mPlays;
 			if (onFinished != null) onFinished(this);
-			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 			// Stops unless a finish handler played it again.
 			if (plays == mPlays) enabled = false;
 		}
@@ -68,11 +48,7 @@ public abstract class UITweener : MonoBehaviour
 
 	public void Sample(float factor, bool isFinished)
 	{
-		float v = Mathf.Clamp01(factor);
-		if (method == Method.EaseIn) v = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - v));
-		else if (method == Method.EaseOut) v = Mathf.Sin(0.5f * Mathf.PI * v);
-		else if (method == Method.EaseInOut) v = v - Mathf.Sin(2f * Mathf.PI * v) / (2f * Mathf.PI);
-		OnUpdate(v, isFinished);
+		OnUpdate(Mathf.Clamp01(factor), isFinished);
 	}
 
 	protected abstract void OnUpdate(float factor, bool isFinished);
@@ -92,11 +68,6 @@ public abstract class UITweener : MonoBehaviour
 		mStarted = false;
 		mFactor = mDir < 0 ? 1f : 0f;
 		Sample(mFactor, false);
-	}
-
-	public void Toggle()
-	{
-		Play(mFactor <= 0f);
 	}
 
 	static int sFrame = -1;

@@ -22,7 +22,6 @@ public static class PhotonNetwork
 	internal static Dictionary<string, GameObject> peerPrefabCache;
 	public static AuthenticationValues AuthValues;
 	public static bool isMessageQueueRunning;
-	public static bool autoJoinLobby;
 	public static List<FriendInfo> Friends;
 	public static PhotonPlayer player;
 	public static Room room { get; private set; }
@@ -51,7 +50,6 @@ public static class PhotonNetwork
 		peerPrefabCache = new Dictionary<string, GameObject>();
 		AuthValues = null;
 		isMessageQueueRunning = true;
-		autoJoinLobby = true;
 		Friends = new List<FriendInfo>();
 		player = new PhotonPlayer(true, 1, "");
 		room = null;
@@ -147,8 +145,8 @@ public static class PhotonNetwork
 
 	static void ReachMaster()
 	{
-		State = autoJoinLobby ? PeerState.JoinedLobby : PeerState.ConnectedToMaster;
-		Broadcast(autoJoinLobby ? "OnJoinedLobby" : "OnConnectedToMaster");
+		State = PeerState.JoinedLobby;
+		Broadcast("OnJoinedLobby");
 	}
 
 	public static void Disconnect()
@@ -210,7 +208,7 @@ public static class PhotonNetwork
 
 	static void Refused(string message)
 	{
-		if (!offline) State = autoJoinLobby ? PeerState.JoinedLobby : PeerState.ConnectedToMaster;
+		if (!offline) State = PeerState.JoinedLobby;
 		Broadcast(message);
 	}
 

@@ -99,11 +99,4 @@ public static class PlayHavenStandIn
 		PlayHaven.PlayHavenManager.instance.PresentPurchase(r, new PlayHaven.Purchase { productIdentifier = productIdentifier });
 		return true;
 	}
-
-	public static bool Dismiss(int requestId = 0)
-	{
-		var r = Find(requestId);
-		if (r != null) r.open = false;
-		return r != null;
-	}
 }

@@ -105,7 +105,7 @@ namespace UnityEngine
 					nd[Convert(e.Key, map, out object k) ? k : e.Key] = Convert(e.Value, map, out object cv) ? cv : e.Value;
 				return true;
 			}
-			if ((t.IsSerializable && t.Assembly != typeof(object).Assembly || t.Namespace == "UnityEngine" && !(v is YieldInstruction || v is IDisposable)) && !typeof(Delegate).IsAssignableFrom(t))
+			if ((t.IsSerializable && t.Assembly != typeof(object).Assembly || t.Namespace == "UnityEngine" && !(v is YieldInstruction || v is WWW)) && !typeof(Delegate).IsAssignableFrom(t))
 			{
 				object n = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
 					? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);

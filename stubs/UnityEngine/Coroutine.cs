@@ -20,8 +20,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 		internal static AsyncOperation Done() { return new AsyncOperation { isDone = true }; }
 	}
 

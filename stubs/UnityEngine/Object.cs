@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
 
-		public int GetInstanceID() { return m_id; }
-
 		internal static bool IsNull(Object o) { return o is null || o.m_destroyed; }
 
 		public static bool operator ==(Object a, Object b)

@@ -3,18 +3,16 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient s_client = new HttpClient(new HttpClientHandler()) { Timeout = TimeSpan.FromSeconds(20) };
 		internal static readonly List<WWW> s_pending = new List<WWW>();
 
 		readonly Task m_task;
-		readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
 		byte[] m_bytes = new byte[0];
 		string m_error;
 		Dictionary<string, string> m_headers = new Dictionary<string, string>();
@@ -49,7 +47,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				using (HttpResponseMessage resp = await s_client.GetAsync(url, m_cancel.Token).ConfigureAwait(false))
+				using (HttpResponseMessage resp = await s_client.GetAsync(url).ConfigureAwait(false))
 				{
 					m_bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 					var h = new Dictionary<string, string>();
@@ -73,11 +71,6 @@ namespace UnityEngine
 				w.isDone = true;
 			}
 			s_pending.Clear();
-		}
-
-		public void Dispose()
-		{
-			if (!isDone) { m_cancel.Cancel(); s_pending.Remove(this); }
 		}
 	}
 }

@@ -48,14 +48,7 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		readonly List<AnimationState> states = new List<AnimationState>();
-
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			AnimationState s = this[newName];
-			s.clip = clip;
-		}
 
 		// A state asked for by a name with no clip gets an empty one (there is no art here).
 		public AnimationState this[string name]
@@ -69,7 +62,6 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
-		public bool IsPlaying(string name) { AnimationState s = states.Find(x => x.name == name); return s != null && s.enabled; }
 
 		public bool Play()
 		{

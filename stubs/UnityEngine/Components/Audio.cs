@@ -12,7 +12,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		public AudioClip lastOneShot { get; private set; }   // stand-in only: the last clip given to PlayOneShot
 
@@ -41,7 +40,6 @@ namespace UnityEngine
 		}
 
 		public void Play() { playing = true; paused = false; time = 0f; }
-		public void PlayDelayed(float delay) { Play(); startedAt += delay; }
 		public void Stop() { playing = false; paused = false; }
 		public void Pause() { if (playing && !paused) { pausedTime = time; paused = true; } }
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { lastOneShot = clip; }

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public bool loop = true;
 		public bool playOnAwake = true;
-		public float emissionRate = 10f;
 		public bool isPlaying { get; private set; }
 		public bool isPaused { get; private set; }
 

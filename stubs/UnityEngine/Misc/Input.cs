@@ -7,11 +7,8 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
@@ -38,15 +35,9 @@ namespace UnityEngine
 
 		public static int touchCount { get { return Touches.Count; } }
 		public static Touch[] touches { get { return Touches.ToArray(); } }
-		public static Touch GetTouch(int index) { return Touches[index]; }
 
 		public static bool GetKey(KeyCode key) { return PressedKeys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { int f; return downAt.TryGetValue(key, out f) && f == Time.frameCount; }
 		public static bool GetKeyUp(KeyCode key) { int f; return upAt.TryGetValue(key, out f) && f == Time.frameCount; }
-
-		// Mouse buttons are KeyCode.Mouse0 + button.
-		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 	}
 }

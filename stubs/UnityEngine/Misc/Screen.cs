@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 960;
 		public static int height { get; set; } = 640;
-		public static float dpi { get; set; } = 326f;
 		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 	}
 }
