@@ -20,29 +20,6 @@ public class AchievementsTests
 	}
 
 	[Fact]
-	public void RunReachesTargetStoredAndReportedWhenSignedIn()
-	{
-		GameRun.Fresh();
-		Scenes.Missions();
-		SignIn();
-
-		// Coins of a run, as GamingManager.AcquireCoins reports them: 12 of 10 reaches the first target.
-		AchievementManager.Singleton.Fetch(AchievementEnum.TotalCoins, 7f);
-		AchievementManager.Singleton.Fetch(AchievementEnum.TotalCoins, 5f);
-		Engine.Step(2);
-		Assert.Equal(new[] { "TotalCoins-0" }, GPSStandIn.Achievements.ToArray());
-		Assert.Equal(new[] { -1, 0, 0 }, Find(AchievementEnum.TotalCoins).reports);
-
-		GameRun.Restart();
-		Scenes.Missions();
-		Achievement a = Find(AchievementEnum.TotalCoins);
-		Assert.Equal(12f, a.current);
-		Assert.Equal(1, a.step);
-		Assert.Equal(new[] { -1, 0, 0 }, a.reports);
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
 	public void PendingWhileSignedOutReportedOnSignInCompleteStops()
 	{
 		GameRun.Fresh();

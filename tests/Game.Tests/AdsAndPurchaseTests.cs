@@ -13,8 +13,8 @@ public class AdsAndPurchaseTests
 		Engine.Step(2);
 	}
 
-	// A new device. GameRun keeps xDataPrefs' store of its first run in later runs (the store has no
-	// parameterless constructor), so the ad keys are cleared as a new device has them.
+	// A new device: GameRun.Fresh starts the app as a new process would, on a new, empty data folder
+	// (the ad keys removed here are not stored yet).
 	static ADManager Fresh(int delayStart)
 	{
 		GameRun.Fresh();

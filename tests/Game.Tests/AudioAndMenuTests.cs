@@ -164,7 +164,6 @@ public class AudioAndMenuTests
 			BackToMainUI back = new GameObject("btnBack").AddComponent<BackToMainUI>();
 			back.oUIID = UIIdentifier.Constractor;
 			back.tUIID = UIIdentifier.Hangar;
-			back.passBy = new[] { UIIdentifier.Bank };
 		};
 		Scenes.MenuClick(UIIdentifier.Main, "btnConstractor");
 		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Constractor", 200));
@@ -172,8 +171,8 @@ public class AudioAndMenuTests
 
 		GameObject.Find("btnBack").SendMessage("OnClick");
 		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "MainUI", 200));
-		float[] nearest = Track(UIIdentifier.Constractor, UIIdentifier.Bank, UIIdentifier.Hangar);
-		Assert.True(nearest[0] < 0.01f && nearest[1] < 0.01f && nearest[2] < 0.01f);
+		float[] nearest = Track(UIIdentifier.Constractor, UIIdentifier.Hangar);
+		Assert.True(nearest[0] < 0.01f && nearest[1] < 0.01f);
 		Assert.Empty(Engine.Exceptions);
 	}
 

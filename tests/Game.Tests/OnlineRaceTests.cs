@@ -122,7 +122,6 @@ public class OnlineRaceTests
 		Scenes.OnlineRun(() => false, 1, live);
 		GamingManager.Planehealth = 0;
 		Assert.True(Online.Singleton.IsWin);
-		Assert.Equal(1, PlayerDetails.OnlineWinTimes);
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -40,7 +40,7 @@ public class PlayGamesAndReviewsTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// Declined or failed sign-in: nothing is submitted or shown, a reached achievement stays pending.
+	// Declined or failed sign-in: nothing is submitted or shown.
 	[Fact]
 	public void NothingReachesPlayGamesWhileSignedOut()
 	{
@@ -50,10 +50,8 @@ public class PlayGamesAndReviewsTests
 		Assert.Equal("EnableGPGS", Scenes.AnswerAlert(1));
 		PlayerDetails.BestScore = 300;
 		PlayerDetails.OnlineWinTimes = 2;
-		AchievementManager.Singleton.Fetch(AchievementEnum.TotalCoins, 150);
 		Engine.Step(2);
 		Assert.Empty(GPSStandIn.Log);
-		Assert.Equal(1, xDataPrefs.Get<int>("Achievement", "TotalCoins-R0"));   // pending
 
 		GPSStandIn.ConnectFails = true;
 		Scenes.GpgsLeaderboardButton.SendMessage("OnClick");

@@ -21,7 +21,6 @@ public static partial class Scenes
 	{
 		BuildOrder();
 		First("MainUI");
-		GameObject.Find("ADManager").AddComponent<PlayHaven.PlayHavenInit>();
 		Fill["MainUI"] = MainUI;
 		bool asked = false;
 		Engine.RunUntil(() =>

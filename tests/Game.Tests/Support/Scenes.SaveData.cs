@@ -1,5 +1,4 @@
 // Test support for save data, Play Games and the rate prompt: the persistent objects these jobs use.
-using System;
 using UnityEngine;
 
 public static partial class Scenes
@@ -24,17 +23,17 @@ public static partial class Scenes
 	{
 		SaveManagers();
 		new GameObject("Initialize").AddComponent<GameCenterInitialize>();
-		SdBuilt("AchievementManager", go => go.AddComponent<AchievementManager>().achievements =
+		AdsMade("AchievementManager", go => go.AddComponent<AchievementManager>().achievements =
 			new[] { new AchievementModel { key = AchievementEnum.TotalCoins, targets = new[] { 100 }, ids = new[] { GpgsAchievementId } } });
 		GpgsLeaderboardButton = new GameObject("BtnGPGS");
 		new GameObject("Label").transform.parent = GpgsLeaderboardButton.transform;
 		GpgsLeaderboardButton.transform.GetChild(0).gameObject.AddComponent<UILabel>();
-		SdBuilt("Leaderboard", go => {
+		AdsMade("Leaderboard", go => {
 			GameCenterLeaderboard board = go.AddComponent<GameCenterLeaderboard>();
 			board.btnGPGSLeaderboard = GpgsLeaderboardButton;
 			board.leaderboardID_Android = GpgsBoardId;
 		});
-		GpgsAchievementsButton = SdBuilt("BtnAchievements", go => go.AddComponent<UIButtonAction>().action = UIButtonActionEnum.GCAchievement);
+		GpgsAchievementsButton = AdsMade("BtnAchievements", go => go.AddComponent<UIButtonAction>().action = UIButtonActionEnum.GCAchievement);
 		Engine.Step();
 	}
 
@@ -42,22 +41,12 @@ public static partial class Scenes
 	public static ReviewsView RatePrompt(int min, int count, int days)
 	{
 		ReviewsView view = null;
-		SdBuilt("Reviews", go => {
+		AdsMade("Reviews", go => {
 			view = go.AddComponent<ReviewsView>();
 			view.BundleIdentifier = "com.example.flying";
 			view.Min = min; view.Count = count; view.Days = days;
 		});
-		RateButton = SdBuilt("BtnReview", go => go.AddComponent<UIButtonAction>().action = UIButtonActionEnum.Review);
+		RateButton = AdsMade("BtnReview", go => go.AddComponent<UIButtonAction>().action = UIButtonActionEnum.Review);
 		return view;
-	}
-
-	// Built inactive so its fields are set before Awake, as a scene's are.
-	static GameObject SdBuilt(string name, Action<GameObject> build)
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		build(go);
-		go.SetActive(true);
-		return go;
 	}
 }
