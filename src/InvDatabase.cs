@@ -5,7 +5,6 @@ using UnityEngine;
 /// A list of base items under one database id. Every enabled database is listed, and an item is
 /// found by its full id: the database id in the upper 16 bits, the item's id16 in the lower.
 /// </summary>
-[AddComponentMenu("NGUI/Examples/Item Database")]
 public class InvDatabase : MonoBehaviour
 {
 	private static List<InvDatabase> mList = new List<InvDatabase>();

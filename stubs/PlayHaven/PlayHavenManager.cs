@@ -40,7 +40,7 @@ namespace PlayHaven
 
 		internal int Request(string placement, GameObject requester)
 		{
-			var r = new PlayHavenStandIn.Request { id = PlayHavenStandIn.Requests.Count + 1, placement = placement, requester = requester, open = true };
+			var r = new PlayHavenStandIn.Request { id = PlayHavenStandIn.Requests.Count + 1, placement = placement, requester = requester };
 			PlayHavenStandIn.Requests.Add(r);
 			return r.id;
 		}
@@ -70,18 +70,18 @@ namespace PlayHaven
 	}
 }
 
-// Stand-in-only host API for the PlayHaven stand-in: the requests the game made, and the events the service would raise for an open one.
+// Stand-in-only host API for the PlayHaven stand-in: the requests the game made, and the events the service would raise for one.
 public static class PlayHavenStandIn
 {
-	public class Request { public int id; public string placement; public GameObject requester; public bool open; }
+	public class Request { public int id; public string placement; public GameObject requester; }
 
 	public static readonly List<Request> Requests = new List<Request>();
 	public static readonly List<string> Tracked = new List<string>();   // purchase tracking: "product:Buy"
 
-	// The request with this id, or the last open one.
+	// The request with this id, or the last one.
 	static Request Find(int id)
 	{
-		return Requests.FindLast(r => r.open && (id == 0 || r.id == id));
+		return Requests.FindLast(r => id == 0 || r.id == id);
 	}
 
 	public static bool GiveReward(string name, int quantity, int requestId = 0)

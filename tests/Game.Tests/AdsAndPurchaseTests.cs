@@ -13,13 +13,10 @@ public class AdsAndPurchaseTests
 		Engine.Step(2);
 	}
 
-	// A new device: GameRun.Fresh starts the app as a new process would, on a new, empty data folder
-	// (the ad keys removed here are not stored yet).
+	// A new device: GameRun.Fresh starts the app as a new process would, on a new, empty data folder.
 	static ADManager Fresh(int delayStart)
 	{
 		GameRun.Fresh();
-		xDataPrefs.Remove("ADdelayStart");
-		xDataPrefs.Remove("ADisStop");
 		return Scenes.AdsFirst(delayStart);
 	}
 
