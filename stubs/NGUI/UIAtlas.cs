@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIAtlas (outside library, absent here): the atlas sprites and items name; no sprites are held.
+// Stand-in for NGUI's UIAtlas (outside library, absent here): the atlas that sprites and items name; it holds no sprites.
 using UnityEngine;
 
 public class UIAtlas : MonoBehaviour
