@@ -17,7 +17,7 @@ public class AESEncryptionUtility
 		string fileIn = args[0];
 		string encryptedFile = args[1];
 		AESEncryptionUtility.Encrypt(fileIn, encryptedFile, "test");
-		AESEncryptionUtility.Decrypt(encryptedFile, "_decrypted" + fileIn, "test");
+		AESEncryptionUtility.Decrypt(encryptedFile, Path.Combine(Path.GetDirectoryName(fileIn), "_decrypted" + Path.GetFileName(fileIn)), "test");
 		return 0;
 	}
 
@@ -116,7 +116,7 @@ public class AESEncryptionUtility
 		{ 
 			// First we are going to open the file streams 
 			FileStream fsIn = new FileStream(fileIn, FileMode.Open, FileAccess.Read); 
-			FileStream fsOut = new FileStream(fileOut, FileMode.OpenOrCreate, FileAccess.Write); 
+			FileStream fsOut = new FileStream(fileOut, FileMode.Create, FileAccess.Write); 
     
 			// Then we are going to derive a Key and an IV from the Password and create an algorithm 
 			PasswordDeriveBytes pdb = new PasswordDeriveBytes(Password, 
@@ -237,8 +237,8 @@ public class AESEncryptionUtility
 		public static void Decrypt(string fileIn, string fileOut, string Password) 
 		{ 
 			// First we are going to open the file streams 
-			FileStream fsIn = new FileStream(fileIn, FileMode.Open, FileAccess.Read); 
-			FileStream fsOut = new FileStream(fileOut, FileMode.OpenOrCreate, FileAccess.Write); 
+			using FileStream fsIn = new FileStream(fileIn, FileMode.Open, FileAccess.Read); 
+			using FileStream fsOut = new FileStream(fileOut, FileMode.Create, FileAccess.Write); 
     
 			// Then we are going to derive a Key and an IV from the Password and create an algorithm 
 			PasswordDeriveBytes pdb = new PasswordDeriveBytes(Password, 

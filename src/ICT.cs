@@ -210,6 +210,7 @@ public class ICT
 		{
 			this.fix = 0F;
 			this.isPause = false;
+			this.isPause2 = false;
 
 			start = -1F;
 		}
@@ -255,8 +256,9 @@ public class ICT
 				{
 					action();
 				}
-				catch
+				catch (Exception e)
 				{
+					Debug.LogException(e);
 				}
 
 				switch (type)
@@ -275,8 +277,9 @@ public class ICT
 				{
 					result = func();
 				}
-				catch
+				catch (Exception e)
 				{
+					Debug.LogException(e);
 				}
 
 				if (result)
@@ -300,7 +303,7 @@ public class ICT
 	{
 		if (AlreadyClosed()) return;
 
-		if (this.Enabled && !this.Paused)
+		if (this.Enabled && !this.Paused && !this.isPause2)
 		{
 			fix = this.time - fix;
 			this.isPause2 = true;

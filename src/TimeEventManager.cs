@@ -99,8 +99,8 @@ public sealed class TimeEventHelper : MonoBehaviour
         float newTimeStamp = Time.time;
         float newScaledTimeStamp = Time.realtimeSinceStartup;
         List<TimeEventModel> triggeredEvents = new List<TimeEventModel>();
-        foreach(TimeEventModel eventModel in TimeEventManager.eventModels) {
-            bool shouldEventTriggered = (eventModel.ignoreTimeScale && newScaledTimeStamp >= eventModel.endTime) || (!eventModel.ignoreTimeScale && newTimeStamp >= eventModel.endTime);
+        foreach(TimeEventModel eventModel in TimeEventManager.eventModels.ToArray()) { // a callback may add or stop events
+            bool shouldEventTriggered = TimeEventManager.eventModels.Contains(eventModel) && ((eventModel.ignoreTimeScale && newScaledTimeStamp >= eventModel.endTime) || (!eventModel.ignoreTimeScale && newTimeStamp >= eventModel.endTime));
             if (shouldEventTriggered) {
                 eventModel.onEventTriggered(eventModel);
                 if (eventModel.repeat) {

@@ -550,6 +550,11 @@ public class xDataFactory
 	/// <returns>-1, 0, 1 = Error, Created, Updated.</returns>
 	public int Set(string key, object value)
 	{
+		if (value != null && (value.GetType().IsEnum || System.Type.GetTypeCode(value.GetType()) == System.TypeCode.Object))
+		{
+			return -1; // the save file holds plain values only; a class goes through SetClassInstance
+		}
+		
 		if (xObject.keys.Contains(key))
 		{
 			xObject.values[xObject.keys.IndexOf(key)] = value;
@@ -574,7 +579,7 @@ public class xDataFactory
 		{
 			object value = xObject.values[xObject.keys.IndexOf(key)];
 			
-			if (value.GetType() == typeof(T))
+			if (value != null && value.GetType() == typeof(T))
 			{
 				return (T)value;
 			}
@@ -632,7 +637,7 @@ public class xDataFactory
 	{
 		if (IsClassInstance)
 		{
-			if (xInstance.GetType() == typeof(T))
+			if (xInstance != null && xInstance.GetType() == typeof(T))
 			{
 				return (T)xInstance;
 			}

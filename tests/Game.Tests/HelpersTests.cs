@@ -25,6 +25,14 @@ public class HelpersTests
 			.Invoke(null, new object[] { 1f, true, 2, (Action<TimeEventModel>)(e => fired++) });
 		Engine.Run(5f);
 		Assert.Equal(4, fired);
+		// A callback may schedule the next event while the due ones are being run.
+		var add = events.GetMethod("AddTimeEvent", new[] { typeof(float), typeof(Action<TimeEventModel>) });
+		add.Invoke(null, new object[] { 1f, (Action<TimeEventModel>)(e => {
+			fired++;
+			add.Invoke(null, new object[] { 1f, (Action<TimeEventModel>)(next => fired += 10) });
+		}) });
+		Engine.Run(3f);
+		Assert.Equal(15, fired);
 
 		// RandomList: the items that pass the filter, each once, in some order; ToString2 pads the time.
 		List<int> picked = new[] { 1, 2, 3, 4, 5, 6 }.RandomList(i => i % 2 == 0);
@@ -96,6 +104,14 @@ public class HelpersTests
 		Assert.Equal(2, idle);
 		Engine.Run(0.3f);
 		Assert.Equal(3, idle);
+
+		// A timer held by Pause2 and then started over runs its whole interval again.
+		idler.Start();
+		Engine.Run(0.5f);
+		idler.Pause2();
+		idler.Restart();
+		Engine.Run(1.1f);
+		Assert.Equal(4, idle);
 	}
 
 	// A part prefab: a mesh of n vertices along x, placed at z, with its own material.

@@ -58,6 +58,19 @@ public class SaveDataTests
 		Assert.Equal(100, GamingController.Document.GoldCoins);
 	}
 
+	// A class value is refused by Set (classes go through SetClassInstance); the plain values still save.
+	[Fact]
+	public void SetRefusesAClassValueAndThePlainValuesStillSave()
+	{
+		GameRun.Fresh();
+		Scenes.SaveManagers();
+		xDataPrefs.Set("Notes", "count", 3);
+		int stored = xDataPrefs.Set("Notes", "hangar", new HangarModel());
+		xDataPrefs.Save("Notes");
+		Assert.Equal(-1, stored);
+		Assert.Equal(3, new xDataFactory("Notes", SystemInfo.deviceUniqueIdentifier).Get("count", 0));
+	}
+
 	[Fact]
 	public void DetailsKeepBestValuesAndHashPrefsRefusesChangedValues()
 	{
