@@ -89,7 +89,7 @@ public class HUDFPS : MonoBehaviour
         while (true)
         {
             // Update the FPS
-            var fps = accum / frames;
+            var fps = frames > 0 ? accum / frames : 0f;
             // The decimals setting is clamped to 0..10, so nbDecimal 1 gives the format "f1" and
             // text like "37.5".
             sFPS = fps.ToString("f" + Mathf.Clamp(nbDecimal, 0, 10));

@@ -152,7 +152,7 @@ public class PlaneProperties : MonoBehaviour
 			GC.Collect();
 		}
 		
-		if(Time.realtimeSinceStartup % 60 == 0)
+		if(Time.realtimeSinceStartup % 60 < Time.deltaTime)
 		{
 			Resources.UnloadUnusedAssets();	
 		}

@@ -109,11 +109,12 @@ public class PlaneSpeedControllerWithAccelerationButton : MonoBehaviour {
 			.Ease(HOTweenEaseType)
 			.UpdateType(UpdateType.Update);//You can also use UpdateType.UseGlobalTimeScale option for making the tween using the global Time.timeScale instead of the normal time (useful when pausing the game)
 		
+		float duration = TargetSpeed < CurrentSpeed ? DeAccelerationDuration : AccelerationDuration;
 		if(tweener == null) {//new tween
-			tweener = HOTween.To(this, AccelerationDuration, tweenParms);
+			tweener = HOTween.To(this, duration, tweenParms);
 		}
 		else {//change tween
-			tweener.ResetAndChangeParms(TweenType.To, AccelerationDuration, tweenParms);
+			tweener.ResetAndChangeParms(TweenType.To, duration, tweenParms);
 		}
 	}
 	

@@ -187,6 +187,7 @@ public class PlaneSpeedControllerWithSpeedLevels : MonoBehaviour {
 					}
 				};
 		}
+		PlaySpeedWillDownTween(false);
 		CurrentSpeedLevel = 0;
 		cameraFollowControl.TargetDistance = cameraFollowControl.NomalGameDistance;
 	}

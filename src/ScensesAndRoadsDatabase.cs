@@ -24,9 +24,13 @@ public class ScensesAndRoadsDatabase : MonoBehaviour {
 		database = this;
 	}
 
-	// 返回随机场景，排除了CommonScene，SceneSwitcher和previousType
+	// 返回随机场景，排除了CommonScene，SceneSwitcher和previousType（previousType是唯一的主题时除外）
 	public static List<SceneAndRoad> GetRandomScenes(ref SceneTypes previousType) {
 		List<SceneAndRoad> obj = null;
+		SceneTypes previous = previousType;
+		if (!database.scenes.Exists(s => s.type != SceneTypes.Last_Do_Not_Use && s.type != SceneTypes.CommonScene && s.type != SceneTypes.SceneSwicher && s.type != previous)) {
+			previousType = SceneTypes.None;
+		}
 		while (obj == null) {
 			int random = Random.Range(0, database.scenes.Count);
 			ScenesModel scene = database.scenes[random];

@@ -25,6 +25,7 @@ public class StartCountingDown : MonoBehaviour {
         }
       }
     }
+    StopCoroutine("RealStart");
     StartCoroutine("RealStart");
   }
 

@@ -23,7 +23,7 @@ public class TriggerBornSence : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other){
 		if(other.tag=="SenceBornTrigger"){
-			BornSence=Instantiate(Sences[Random.Range(0,Sences.Length-1)],Bornpos.position,Bornpos.rotation)as Transform;
+			BornSence=Instantiate(Sences[Random.Range(0,Sences.Length)],Bornpos.position,Bornpos.rotation)as Transform;
 			BornedSences.Add(BornSence);
 			other.transform.position=new Vector3(other.transform.position.x,other.transform.position.y,other.transform.position.z+TriggerMoveDistance);
 		}

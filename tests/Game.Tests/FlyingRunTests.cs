@@ -169,6 +169,33 @@ public class FlyingRunTests
 	}
 
 	[Fact]
+	public void SpeedLevelsRiseAgainAfterASpecialRoadEndsTheirSlowDown()
+	{
+		GameRun.Fresh();
+		Scenes.StartGaming();
+		GameObject button = new GameObject("SpeedUp");
+		PlaneSpeedControllerWithSpeedLevels levels = new GameObject("SpeedLevels").AddComponent<PlaneSpeedControllerWithSpeedLevels>();
+		levels.Speeds = new[] { 4f, 5f, 6f, 7f };
+		levels.SpeedsSlider = levels.Speeds.Select(v => new GameObject("Slider").AddComponent<UISlider>()).ToArray();
+		levels.SpeedsTweener = levels.Speeds.Skip(1).Select(v => new GameObject("Blink").AddComponent<TweenScale>()).ToArray();
+		levels.AccelerationButton = button;
+		Engine.Step();
+
+		// A boss or dragon fires while the raised level blinks before its fall; after it a click raises the level again.
+		button.SendMessage("OnClick");
+		Engine.Run(levels.SpeedKeepDuration - levels.SpeedWillDownDuration + 0.5f);
+		Assert.Equal(5f, levels.CurrentSpeed, 2);
+		GamingManager.SpecialRoadEvent(true, SpecialRoadsType.BossBattle);
+		Engine.Run(1f);
+		GamingManager.SpecialRoadEvent(false, SpecialRoadsType.BossBattle);
+		Assert.Equal(4f, levels.CurrentSpeed, 2);
+		button.SendMessage("OnClick");
+		Engine.Run(1f);
+		Assert.Equal(5f, levels.CurrentSpeed, 2);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void TreasureMapCoinRoadsAndBossBattleWithCannon()
 	{
 		GameRun.Fresh();

@@ -127,6 +127,9 @@ public class PrototypeTests
 		made.SendMessage("OnClick");
 		Engine.Step();
 		Assert.True(made == null);
+
+		// The spawn trigger draws every section of the bank, the last one too.
+		Assert.Contains(Enumerable.Range(0, 20).Select(n => { born.SendMessage("OnTriggerEnter", trigger.GetComponent<BoxCollider>()); return born.BornSence.name; }), n => n == "Other(Clone)");
 		Assert.Empty(Engine.Exceptions);
 	}
 }
