@@ -9,7 +9,7 @@ using UnityEngine;
 public class AirPlaneColors : MonoBehaviour {
 
   public Transform colorButtonPrefab;
-  public string priceFormat = "{0:0,0}";
+  public string priceFormat = "{0:#,0}";
 
   Transform thisTransform;
   Transform ThisTransfrom {

@@ -93,9 +93,10 @@ public class AirPlaneGenerator : MonoBehaviour
             Mf = gameObject.AddComponent<MeshFilter>();
         }
         // A new Mesh replaces any earlier one, and each part's world matrix bakes its position,
-        // rotation and scale into the merged vertices.
+        // rotation and scale into the merged vertices. Each part keeps its own submesh, so it
+        // takes its own material below.
         Mf.mesh = new Mesh();
-        Mf.mesh.CombineMeshes(combine.ToArray());
+        Mf.mesh.CombineMeshes(combine.ToArray(), false);
 
         MeshRenderer Mr = transform.GetComponent<MeshRenderer>();
         if (Mr == null)

@@ -669,8 +669,8 @@ public class ConstractorController : MonoBehaviour
     int currentMaterialPrice = 0;
     public static int ChangeMaterial(int id)
     {
-        CurrentMaterialPrice = 0;
         controller.currentMaterialId = id;
+        CurrentMaterialPrice = 0;
         foreach (InvGameMaterial mat in BodyItem.materials)
         {
             if (mat.id == id)

@@ -189,7 +189,7 @@ public class GamingController : MonoBehaviour
 				// The array is assigned before the loop because CreatePlaneHangars(int) reads
 				// PlaneHangars again. With the field still null, that call would enter this branch
 				// once more.
-				controller.planeHangars							=				new GameObject[controller.MaxPlaneHangarModel];
+				controller.planeHangars							=				new GameObject[PlaneHangarModel.Length];
 			
 				for(int i										=				0; i < PlaneHangarModel.Length; i++)
 				{
@@ -424,7 +424,7 @@ public class GamingController : MonoBehaviour
 			
 		mf.mesh.CombineMeshes(combines.ToArray());
 			
-		for(int i									=					0; i < body.transform.childCount; i++)
+		for(int i									=					body.transform.childCount - 1; i >= 0; i--)
 		{
 			DestroyImmediate(body.transform.GetChild(i).gameObject);
 		}

@@ -1,6 +1,6 @@
 /*
  * Represents one owned item instance as an ID into the item database plus a quality level, and
- * looks up the shared base data lazily. CalculateStats takes the base item's stat list, sorts it
+ * looks up the shared base data lazily. CalculateStats copies the base item's stat list, sorts it
  * by identifier, drops duplicates and overwrites each amount from a fixed table keyed by stat and
  * quality. GetDescription turns that result into localized text lines through InvStat.Description.
  * Equality compares ID and quality against either another item or a PlanePartModel, so the two
@@ -156,9 +156,9 @@ public class InvGameItem
 
         if (baseItem != null)
         {
-            // From here the method works on the list that baseItem.stats returns, not on the new
-            // list above, and it sorts, trims and rewrites amounts in that list.
-            stats = baseItem.stats;
+            // From here the method works on copies of the base item's stats, so sorting, trimming
+            // and rewriting amounts leave the shared base data and earlier results as they are.
+            foreach (InvStat s in baseItem.stats) stats.Add(new InvStat { id = s.id, modifier = s.modifier, amount = s.amount });
             // Sorts ascending by identifier value, HeadStartPrice (1) through MultiplyMeters (12),
             // so equal identifiers become neighbours for the next loop.
             stats.Sort(delegate(InvStat x, InvStat y) { return (int)x.id - (int)y.id; });
@@ -173,8 +173,8 @@ public class InvGameItem
                 }
             }
 
-            // Each remaining stat's amount is overwritten from the tables below, so the amount
-            // held in the base data is replaced. A quality with no case leaves 0.
+            // Each remaining stat's amount is overwritten from the tables below. A quality with no
+            // case leaves 0.
             for (int i = 0, imax = stats.Count; i < imax; ++i)
             {
                 float amount = 0f;
@@ -401,8 +401,8 @@ public class InvGameItem
                         }
                         break;
                 }
-                // Writes into the stat object itself, so the returned list carries the
-                // quality-specific values.
+                // Writes into the copied stat, so the returned list carries the quality-specific
+                // values.
                 stats[i].amount = amount;
             }
         }
@@ -453,6 +453,12 @@ public class InvGameItem
 
         // Anything else falls back to object equality, which compares references.
         return base.Equals(obj);
+    }
+
+    // Equal items (same base ID and quality) give the same hash.
+    public override int GetHashCode()
+    {
+        return baseItemID * 4 + (int)quality;
     }
 
     #endregion

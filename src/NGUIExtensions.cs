@@ -32,7 +32,7 @@ public static class NGUIExtensions
             dynamicSlider.values.RemoveAt(0);
             // The tween duration is the distance still to cover, so going from 0.25 to 1 takes
             // 0.75 s.
-            dynamicSlider.tweener.ResetAndChangeParms(TweenType.To, val - slider.sliderValue,
+            dynamicSlider.tweener.ResetAndChangeParms(TweenType.To, Mathf.Abs(val - slider.sliderValue),
                     new TweenParms().Prop("sliderValue", val).AutoKill(false).OnComplete(() =>
                     {
                         // A completed full fill drops back to 0 before the next queued target

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PlanePriceLabel : MonoBehaviour {
 
-	public string priceFormat = "{0:0,0}";
+	public string priceFormat = "{0:#,0}";
 
 	private UILabel priceLabel = null;
 	private UILabel PriceLabel

@@ -38,7 +38,7 @@ public class UIAirPlaneElementsTable : MonoBehaviour
 			// Always do this!
 			p.transform.localScale = Vector3.one;
 			p.transform.localPosition = Vector3.zero;
-			p.transform.localRotation = new Quaternion(0,0,0,0);
+			p.transform.localRotation = Quaternion.identity;
 
 			p.name = element.element.name;
 

@@ -22,7 +22,7 @@ public class UIEquipmentSlot : UIItemSlot
 	
 	protected override InvGameItem Replace (InvGameItem item)
 	{
-		if (item == null) return equipment.GetItem(slot);
+		if (item == null) return (equipment != null) ? equipment.Replace(slot, null) : null;
 		return (equipment != null) ? equipment.Replace(slot, item) : item;
 	}
 }

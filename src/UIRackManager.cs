@@ -352,6 +352,7 @@ public class UIRackManager : MonoBehaviour {
         }
       }
     }
+    GamingController.SavePlaneHangarModels();
   }
 
   /// <summary>

@@ -33,7 +33,7 @@ public class UIRackPoints : MonoBehaviour {
     float xishu = (float)GamingController.controller.MaxPlaneHangarModel / (float)UIRackManager.RackNum;
     float step = 20 * (xishu <= 5 ? (xishu < 1 ? 1 : xishu) : xishu * .75f);
 
-    // Existing points are reused and only missing ones are created; none are removed.
+    // Existing points are reused and only missing ones are created; surplus ones are hidden.
     int _count = whites.Count;
     for(int i=0;i<UIRackManager.RackNum;i++) {
       if(i >= _count) {
@@ -45,9 +45,12 @@ public class UIRackPoints : MonoBehaviour {
       }
       whites[i].localPosition = new Vector3(0, i * -step, 0);
     }
+    for(int i=0;i<whites.Count;i++) {
+      whites[i].gameObject.SetActive(i < UIRackManager.RackNum);
+    }
 
     // Centres the column: three points at 0, -50 and -100 get a parent y of 50.
-    transform.localPosition = new Vector3(60, step * 0.5f * (whites.Count-1), 0);
+    transform.localPosition = new Vector3(60, step * 0.5f * (UIRackManager.RackNum-1), 0);
   }
 
   public void Change() {

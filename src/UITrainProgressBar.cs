@@ -23,7 +23,7 @@ public class UITrainProgressBar : MonoBehaviour
 
             for (int i = 0; i < ticks.Length; i++ )
             {
-                ticks[i].spriteName = i < progress - 1 ? "xunlian_05" : "xunlian_06";
+                ticks[i].spriteName = i < progress ? "xunlian_05" : "xunlian_06";
             }
         }
     }

@@ -71,6 +71,55 @@ public class HangarTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	[Fact]
+	public void RackPointsFollowARackCountThatDrops()
+	{
+		GameRun.Fresh();
+		Scenes.HangarStart();
+		Assert.Equal(2, Whites().Length);
+		UIRackManager.RackNum = 1;
+		Assert.Single(Whites());
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	static Transform[] Whites()
+	{
+		return System.Array.FindAll(UIRackPoints.Singleton.GetComponentsInChildren<Transform>(), t => t.name.StartsWith("WhitePoint"));
+	}
+
+	[Fact]
+	public void PreviewsForMoreStoredHangarsThanTheMaximumAndCombinedBodies()
+	{
+		// A stored array longer than MaxPlaneHangarModel (3) still gets a preview per hangar.
+		GameRun.Fresh();
+		Scenes.HangarStart();
+		HangarModel first = SavedHangars()[0];
+		xDataPrefs.SetClassInstance<HangarModel[]>("Hangars", new[] { first, null, null, first });
+		GameRun.Restart();
+		Scenes.HangarStart();
+		Assert.NotNull(GamingController.PlaneHangars[3]);
+		Assert.Empty(Engine.Exceptions);
+
+		// Combining a body's meshes removes every child, not every other one.
+		GameObject body = new GameObject("Body");
+		for (int i = 0; i < 3; i++)
+			new GameObject("Part" + i).AddComponent<MeshFilter>().transform.parent = body.transform;
+		GamingController.CombineMeshAndMaterial(body, new Material((Shader)null));
+		Assert.Equal(0, body.transform.childCount);
+	}
+
+	[Fact]
+	public void EachQualityGetsItsOwnStats()
+	{
+		InvBaseItem header = new InvBaseItem();
+		header.stats.Add(new InvStat { id = InvStat.Identifier.PlaneBaseSpeed, amount = 1 });
+		List<InvStat> purple = new InvGameItem(1, header) { quality = InvGameItem.Quality.Purple }.CalculateStats();
+		List<InvStat> white = new InvGameItem(1, header) { quality = InvGameItem.Quality.White }.CalculateStats();
+		Assert.Equal(1.5f, purple[0].amount);
+		Assert.Equal(0f, white[0].amount);
+		Assert.Equal(1f, header.stats[0].amount);
+	}
+
 	static List<PlanePartModel> SavedParts()
 	{
 		return xDataPrefs.GetClassInstance<List<PlanePartModel>>("PlaneParts");
