@@ -97,6 +97,7 @@ public class FacebookGifting
                     }
                     else if (response.ContainsKey("request") && response.ContainsKey("to"))
                     {
+                        Bin.Reqs.Remove(user_id);
                         if (action != null)
                             action();
                     }
@@ -110,7 +111,6 @@ public class FacebookGifting
 			FB.AppRequest(
                     message, new string[] { user_id }, callback,string.Empty, string.Empty, null, data);
 			#endif
-            Bin.Reqs.Remove(user_id);
         }
     }
 

@@ -69,7 +69,8 @@ public class FacebookInitialize : MonoBehaviour
     {
         get
         {
-            return FB.IsLoggedIn && IsInited;
+            // IsInited holds once the setup has ended, failed or not; only a success counts here
+            return FB.IsLoggedIn && _IsInited == true;
         }
     }
 
@@ -136,6 +137,10 @@ public class FacebookInitialize : MonoBehaviour
                     onComplete();
                 }
             });
+        }
+        else if (onComplete != null)
+        {
+            onComplete();
         }
     }
 

@@ -155,7 +155,10 @@ public class FacebookUtils
                     {
                         dict.Add(pair.Key, pair.Value);
                     }
-                    foreach (var pair in FBExtensions.ToFBDict(li2[i]))
+                    // query2 answers in the user table's own order: take the row of this score's user
+                    var user = li2.Find(u => FBExtensions.ToFBDict(u)["uid"].ToString() == dict["user_id"].ToString());
+                    if (user == null) continue;
+                    foreach (var pair in FBExtensions.ToFBDict(user))
                     {
                         dict.Add(pair.Key, pair.Value);
                     }
@@ -173,7 +176,7 @@ public class FacebookUtils
             Debug.Log("GetFriendScores...");
             var multiquery = Multiquery(new Dictionary<string, string> {
                 { "query1", "SELECT user_id, value FROM score WHERE (user_id IN (SELECT uid2 FROM friend WHERE uid1 = me()) OR user_id = me()) AND app_id = app() ORDER BY value DESC" },
-                { "query2", "SELECT name, pic_square FROM user WHERE uid IN (SELECT user_id FROM #query1)" },
+                { "query2", "SELECT uid, name, pic_square FROM user WHERE uid IN (SELECT user_id FROM #query1)" },
             });
             AnalyzeScores(FriendScores, multiquery, onComplete);
         }
@@ -185,7 +188,7 @@ public class FacebookUtils
             Debug.Log("GetAllScores...");
             var multiquery = Multiquery(new Dictionary<string, string>{
                 { "query1", "SELECT user_id, value FROM score WHERE app_id = app() ORDER BY value DESC" },
-                { "query2", "SELECT name, pic_square FROM user WHERE uid IN (SELECT user_id FROM #query1)"},
+                { "query2", "SELECT uid, name, pic_square FROM user WHERE uid IN (SELECT user_id FROM #query1)"},
             });
             AnalyzeScores(AllScores, multiquery, onComplete);
         }

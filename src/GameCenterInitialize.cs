@@ -112,7 +112,8 @@ public class GameCenterInitialize : MonoBehaviour {
         }
     }
     void OnEnable() {
-        if (!IsLoggedIn) {
+        // the first OnEnable comes before the engine's own Start: only a later re-enable signs in again
+        if (!IsLoggedIn && client != null) {
             Start();
         }
     }

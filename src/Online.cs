@@ -108,9 +108,9 @@ public class Online : MonoBehaviour
                     {
                         ((System.Action)@delegate)();
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        Debug.LogException(ex);
                     }
                     finally
                     {
@@ -144,8 +144,9 @@ public class Online : MonoBehaviour
                     {
                         ((System.Action)@delegate)();
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        Debug.LogException(ex);
                     }
                     finally
                     {

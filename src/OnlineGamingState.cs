@@ -39,7 +39,7 @@ public class OnlineGamingState : MonoBehaviour
 			newOne.texture = gos [position_index].transform.FindChild ("Image").GetComponentInChildren<UITexture> ();
 			newOne.X.SetActive (false);
 			newOne.lost.SetActive (false);
-			newOne.lost.SetActive (false);
+			newOne.dead.SetActive (false);
 			newOne.name.text = p.Value.player.ShareName ();
 			newOne.SetImage (p.Value.player.Image ());
 			ps.Add (p.Value.key, newOne);

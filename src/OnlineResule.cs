@@ -110,8 +110,11 @@ public class OnlineResule : MonoBehaviour {
 	}
 
 	public void Disable() {
+		// a button pressed before the intro's end: its reward crediting still runs, at the end of the way back
+		var credit = tweens [0].onFinished;
 		tweens [0].onFinished = (tween) => {
 			tweens [0].onFinished = null;
+			if (credit != null) credit (tween);
 			for (int i = 0; i < players.Count; ++i) {
 				players [i].Clear ();
 			}

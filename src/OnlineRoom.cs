@@ -97,6 +97,7 @@ public class OnlineRoom : MonoBehaviour {
 	}
 
 	void OnDisable() {
+		Messenger.RemoveListener<PhotonPlayer, bool> ("OnRoomPlayerChanged", OnRoomPlayerChanged);
 		Online.Timeout.Close ();
 		playTimer.Close ();
 		waitTimer.Close ();

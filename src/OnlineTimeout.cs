@@ -13,6 +13,7 @@ public class OnlineTimeout
         this.timeout = InitCoroutine.Timer(interval, delegate
         {
             OnlineDebug.Log("OnlineTimeout");
+            this.isStart = false;   // the timer stops once it fires: a later Start runs it again
             this.callAction1();
             if (this.dontAlert)
             {

@@ -43,6 +43,11 @@ public static class Messenger {
 		foreach (Callback<T, U> c in Listeners<Callback<T, U>>(eventType)) c(arg1, arg2);
 	}
 
+	public static void RemoveListener<T, U>(string eventType, Callback<T, U> handler) {
+		Delegate d;
+		if (eventTable.TryGetValue(eventType, out d)) eventTable[eventType] = Delegate.Remove(d, handler);
+	}
+
 	static void Add(string eventType, Delegate handler) {
 		Delegate d;
 		eventTable.TryGetValue(eventType, out d);

@@ -85,6 +85,25 @@ public class FacebookTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// Facebook set up again in the same session: a second login counts as logged in; a failed init does not.
+	[Fact]
+	public void SecondLoginInTheSessionAndAFailedInitAfterIt()
+	{
+		Start();
+		Scenes.StartWithFacebook(0);
+		FacebookInitialize.Initialize();
+		Assert.True(Engine.RunUntil(() => FacebookInitialize.IsLoggedIn && Application.loadedLevelName == "MainUI", 2000));
+
+		FBStandIn.InitFails = true;
+		FacebookInitialize.Initialize();
+		Assert.True(Engine.RunUntil(() => UIAlert.Current != null, 2000));
+		Assert.Equal("FacebookLoginTimeout", Scenes.AnswerAlert(0));
+		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "MainUI", 2000));
+		Assert.True(FacebookInitialize.IsInited);   // the start goes on
+		Assert.False(FacebookInitialize.IsLoggedIn);
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	[Fact]
 	public void DeclinedConsentIsKeptTillTheBoardAsksAndThreeFailedInitsTurnFacebookOff()
 	{

@@ -122,6 +122,12 @@ public class OnlineRaceTests
 		Scenes.OnlineRun(() => false, 1, live);
 		GamingManager.Planehealth = 0;
 		Assert.True(Online.Singleton.IsWin);
+		// Main pressed while the result screen still comes in: the reward is credited all the same.
+		Assert.True(Scenes.OnlineRun(() => Scenes.OnlineResultPanel.activeSelf, 10, live));
+		int coins = GamingController.Document.GoldCoins;
+		Scenes.OnlineResultPanel.GetComponent<OnlineResule>().btnMain.SendMessage("OnClick");
+		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "MainUI", 300));
+		Assert.Equal(coins + Online.Singleton.Reward, GamingController.Document.GoldCoins);
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -31,12 +31,13 @@ public class PlayGamesAndReviewsTests
 		Assert.Equal(-1, xDataPrefs.Get<int>("Achievement", "TotalCoins-R0"));   // reported
 		Assert.Equal("showAchievements", GPSStandIn.Log.Last());
 
-		// The next start signs in by itself, without asking.
+		// The next start signs in by itself, without asking, with one connect.
 		GameRun.Restart();
 		Scenes.PlayGames();
 		Engine.Step(2);
 		Assert.True(GameCenterInitialize.IsLoggedIn);
 		Assert.Null(UIAlert.Current);
+		Assert.Single(GPSStandIn.Log, "connect");
 		Assert.Empty(Engine.Exceptions);
 	}
 

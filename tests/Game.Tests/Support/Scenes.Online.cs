@@ -161,6 +161,8 @@ public static partial class Scenes
 		result.btnMain.AddComponent<BackToMainUI>().tUIID = UIIdentifier.Main;
 		result.btnPlayAgain = OlNode("btnPlayAgain", OnlineResultPanel.transform);
 		result.btnPlayAgain.AddComponent<BackToMainUI>().tUIID = UIIdentifier.Hangar;
+		// off, as in the scene: the screen turns them on when its tweens have played back
+		result.btnMain.GetComponent<BackToMainUI>().enabled = result.btnPlayAgain.GetComponent<BackToMainUI>().enabled = false;
 		result.tweens = new[] { OlNode("Tween", OnlineResultPanel.transform).AddComponent<TweenPosition>() };
 		result.players = OlBoards(OnlineResultPanel.transform);
 	}
