@@ -33,7 +33,7 @@ public class Achievement : MonoBehaviour
 	{
 		get
 		{
-			return string.Format(Localization.Localize("A-" + key.ToString()), targets[step]);
+			return string.Format(Localization.Localize("A-" + key.ToString()), targets[Mathf.Min(step, targets.Length - 1)]);
 		}
 	}
 
@@ -131,7 +131,7 @@ public class Achievement : MonoBehaviour
 				onComplete(key, Description);
 			}
 			catch { }
-			// Advanced after the callback: Description reads targets[step], past the end on the last step.
+			// Advanced after the callback, so Description names the target just reached.
 			_step++;
 		}
 

@@ -61,7 +61,7 @@ public class DailyRewards : MonoBehaviour
         UIEventListener.Get(btnReceive.gameObject).onClick = OnReceive;
         if (IsNewToday)
         {
-            if ((NetworkTime.UtcNow.Value - ReceiveTime).Days >= 2)
+            if ((NetworkTime.UtcNow.Value.Date - ReceiveTime.Date).Days >= 2)
             {
                 Debug.Log(string.Format("Break after day {0}", ReceiveDays));
                 ReceiveTime = default(DateTime);
@@ -87,6 +87,7 @@ public class DailyRewards : MonoBehaviour
                 Debug.Log(string.Format("Receive at day {0}|{1}", ReceiveDays, ReceiveTime));
 
                 //Refresh ui
+                btnReceive.isEnabled = false;
                 RefreshDays();
                 DailyRewardsCount = ReceiveDays >= 5 ? 5 : ReceiveDays;
             }

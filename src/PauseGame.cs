@@ -29,6 +29,7 @@ public class PauseGame : MonoBehaviour {
 	}
 
 	void ClickExit() {
+		Time.timeScale = 1;
 		Application.LoadLevel ("Map");
 	}
 

@@ -20,7 +20,7 @@ public class UILabelChangingIntNum : MonoBehaviour
 
         set
         {
-            if(targetNum != value)
+            if(targetNum != value || currentNum != value)
             {
                 targetNum = value;
 

@@ -30,6 +30,10 @@ public class UIMissionItem : MonoBehaviour {
 		Messenger.AddListener("MissionStatusChanged", this.Refresh);
 	}
 
+	void OnDestroy() {
+		Messenger.RemoveListener("MissionStatusChanged", this.Refresh);
+	}
+
 	public void SetMission(int _index, Mission _mission, bool _daily) {
 
 		this.index = _index;

@@ -30,6 +30,10 @@ public static class Messenger {
 	public static void AddListener(string eventType, Callback handler) { Add(eventType, handler); }
 	public static void AddListener<T>(string eventType, Callback<T> handler) { Add(eventType, handler); }
 	public static void AddListener<T, U>(string eventType, Callback<T, U> handler) { Add(eventType, handler); }
+	public static void RemoveListener(string eventType, Callback handler) {
+		Delegate d;
+		if (eventTable.TryGetValue(eventType, out d)) eventTable[eventType] = Delegate.Remove(d, handler);
+	}
 
 	public static void Broadcast(string eventType) {
 		foreach (Callback c in Listeners<Callback>(eventType)) c();

@@ -43,8 +43,13 @@ public class AchievementsTests
 		Achievement meters = Find(AchievementEnum.TotalMeters);
 		Assert.Equal(2, meters.step);
 		Assert.Equal("Achievement - Uncomplete", meters.transform.parent.name);
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
 		AchievementManager.Singleton.Fetch(AchievementEnum.TotalMeters, 90f);
 		Engine.Step(2);
+		System.Console.SetOut(console);
+		Assert.Contains("[Report][TotalMeters][TotalMeters-2]", log.ToString());   // the last step's report reaches the manager
 		Assert.Equal(3, meters.step);
 		Assert.Equal("Achievement - Complete", meters.transform.parent.name);
 		Assert.Contains("TotalMeters-2", GPSStandIn.Achievements);

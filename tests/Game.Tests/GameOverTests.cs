@@ -110,6 +110,14 @@ public class GameOverTests
 		Assert.True(g.gameOverPanel.activeSelf);
 		Engine.Run(7f);
 
+		// Shown again with the same results, the labels count up to them again.
+		UILabel meters = g.gameOverPanel.transform.Find("MetersResult").GetComponent<UILabel>();
+		Assert.Equal(((int)GamingManager.PlaneFlyingMeters).ToString(), meters.text);
+		g.gameOverPanel.SetActive(false);
+		g.gameOverPanel.SetActive(true);
+		Engine.Run(7f);
+		Assert.Equal(((int)GamingManager.PlaneFlyingMeters).ToString(), meters.text);
+
 		// Stars: average speed / 30 / baseAvgSpeed below 1 gives one, above 1.4 three, else two.
 		float rate = GamingManager.PlaneAvgSpeed / 30f;
 		foreach (var (factor, stars) in new[] { (1.2f, 1), (0.9f, 2), (0.6f, 3) })

@@ -49,8 +49,10 @@ public class PrototypeTests
 		pause.SendMessage("ClickResume");
 		Engine.Step(3);
 		Assert.True(plane.transform.position.z > at.z);
-		pause.SendMessage("ClickExit");
+		pause.SendMessage("ClickPause");
+		pause.SendMessage("ClickExit");   // from the pause menu: the map runs at normal speed
 		Assert.Equal("Map", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
 		Assert.Empty(Engine.Exceptions);
 	}
 

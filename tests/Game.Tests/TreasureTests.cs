@@ -103,6 +103,7 @@ public class TreasureTests
 		daily.btnReceive.SendMessage("OnClick");
 		Engine.Step();
 		Assert.Equal(1, DailyRewards.DailyRewardsCount);
+		Assert.False(daily.btnReceive.isEnabled);   // one claim a day, also while the panel stays open
 		Assert.StartsWith("13:5", daily.RemainTime.text);
 
 		// Later the same day: nothing to receive.
