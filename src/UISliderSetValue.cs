@@ -15,6 +15,11 @@ public class UISliderSetValue : MonoBehaviour
         Messenger.AddListener<float>(Name, SetValue);
     }
 
+    void OnDestroy()
+    {
+        Messenger.RemoveListener<float>(Name, SetValue);
+    }
+
     private void SetValue(float val)
     {
         slider.sliderValue = val;

@@ -30,10 +30,9 @@ public static class Messenger {
 	public static void AddListener(string eventType, Callback handler) { Add(eventType, handler); }
 	public static void AddListener<T>(string eventType, Callback<T> handler) { Add(eventType, handler); }
 	public static void AddListener<T, U>(string eventType, Callback<T, U> handler) { Add(eventType, handler); }
-	public static void RemoveListener(string eventType, Callback handler) {
-		Delegate d;
-		if (eventTable.TryGetValue(eventType, out d)) eventTable[eventType] = Delegate.Remove(d, handler);
-	}
+	public static void RemoveListener(string eventType, Callback handler) { Remove(eventType, handler); }
+	public static void RemoveListener<T>(string eventType, Callback<T> handler) { Remove(eventType, handler); }
+	public static void RemoveListener<T, U>(string eventType, Callback<T, U> handler) { Remove(eventType, handler); }
 
 	public static void Broadcast(string eventType) {
 		foreach (Callback c in Listeners<Callback>(eventType)) c();
@@ -47,7 +46,7 @@ public static class Messenger {
 		foreach (Callback<T, U> c in Listeners<Callback<T, U>>(eventType)) c(arg1, arg2);
 	}
 
-	public static void RemoveListener<T, U>(string eventType, Callback<T, U> handler) {
+	static void Remove(string eventType, Delegate handler) {
 		Delegate d;
 		if (eventTable.TryGetValue(eventType, out d)) eventTable[eventType] = Delegate.Remove(d, handler);
 	}

@@ -16,6 +16,7 @@ public static partial class Scenes
 	/// <summary>Starts the app with the Online manager and waits in MainUI, the menu on its main screen.</summary>
 	public static void OnlineStart(bool facebook = false)
 	{
+		BuildOrder();
 		First("MainUI");
 		OlKeep("Online").AddComponent<Online>();
 		GamingController.controller.planePartsDatabase = PartsDatabase.Prefab();
