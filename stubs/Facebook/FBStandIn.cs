@@ -174,9 +174,10 @@ public static class FBStandIn
 		else
 		{
 			int hash = q.IndexOf('#');
+			// the user table answers in its own order (by uid), not in the order of the ids asked for
 			var ids = hash < 0 ? Friends.Keys.ToList()
 				: earlier[q.Substring(hash + 1).Split(' ', ')')[0]].Select(r => r["user_id"].ToString()).ToList();
-			rows = ids.Select(id => new Dictionary<string, object> { { "uid", id }, { "name", NameOf(id) }, { "pic_square", Picture(id) } });
+			rows = ids.OrderBy(id => id).Select(id => new Dictionary<string, object> { { "uid", id }, { "name", NameOf(id) }, { "pic_square", Picture(id) } });
 		}
 		return rows.Select(r => r.Where(c => columns.Contains(c.Key)).ToDictionary(c => c.Key, c => c.Value)).ToList();
 	}

@@ -67,6 +67,8 @@ public class FacebookTests
 		Assert.Equal("FB-Invite-Message", RequestsTo("2001").Single()["message"]);
 
 		PlayerDetails.BestScore = 1200;
+		FBStandIn.AddFriend("1500", "Bob");   // a second friend with a score: each row keeps its own score
+		FBStandIn.Scores["1500"] = 300;
 		Engine.Step(2);
 		FacebookScores board = Scenes.FacebookBoard();
 		Engine.Step(5);
@@ -75,6 +77,7 @@ public class FacebookTests
 		FacebookScore ann = Scenes.FacebookRow(board, "Ann");
 		Assert.Equal("2", ann.uiRank.text);
 		Assert.Equal("500", ann.uiScore.text);
+		Assert.Equal("300", Scenes.FacebookRow(board, "Bob").uiScore.text);
 		Assert.True(ann.btnSend.activeSelf && ann.btnRequest.activeSelf && !ann.btnReceive.activeSelf);
 
 		ann.btnSend.SendMessage("OnClick");
