@@ -27,14 +27,15 @@ public class ScensesAndRoadsDatabase : MonoBehaviour {
 	// 返回随机场景，排除了CommonScene，SceneSwitcher和previousType（previousType是唯一的主题时除外）
 	public static List<SceneAndRoad> GetRandomScenes(ref SceneTypes previousType) {
 		List<SceneAndRoad> obj = null;
+		System.Predicate<ScenesModel> allowed = s => s.type != SceneTypes.Last_Do_Not_Use && s.type != SceneTypes.CommonScene && s.type != SceneTypes.SceneSwicher;
 		SceneTypes previous = previousType;
-		if (!database.scenes.Exists(s => s.type != SceneTypes.Last_Do_Not_Use && s.type != SceneTypes.CommonScene && s.type != SceneTypes.SceneSwicher && s.type != previous)) {
+		if (!database.scenes.Exists(s => allowed(s) && s.type != previous)) {
 			previousType = SceneTypes.None;
 		}
 		while (obj == null) {
 			int random = Random.Range(0, database.scenes.Count);
 			ScenesModel scene = database.scenes[random];
-			if (scene.type != SceneTypes.Last_Do_Not_Use && scene.type != SceneTypes.CommonScene && scene.type != SceneTypes.SceneSwicher && scene.type != previousType) {
+			if (allowed(scene) && scene.type != previousType) {
 				obj = scene.scenes;
 				previousType = scene.type;
 			}
