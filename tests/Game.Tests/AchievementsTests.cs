@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 9: run events advance achievements; a reached target is stored and reported to Google Play Games when signed in.
+// Run events advance achievements; a reached target is stored and reported to Google Play Games when signed in.
 public class AchievementsTests
 {
 	static Achievement Find(AchievementEnum key)

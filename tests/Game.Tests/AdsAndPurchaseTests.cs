@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 (ads) and 19 (in-app purchase) on the ad and store stand-ins.
+// Ads and in-app purchase on the ad and store stand-ins.
 public class AdsAndPurchaseTests
 {
 	static int Coins { get { return GamingController.Document.GoldCoins; } }

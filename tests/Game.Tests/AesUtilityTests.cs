@@ -3,7 +3,7 @@ using System.IO;
 using System.Reflection;
 using Xunit;
 
-// Job 3: the AES file utility, run through its own Main as `dotnet run --project src -- in out` does.
+// The AES file utility, run through its own Main as `dotnet run --project src -- in out` does.
 public class AesUtilityTests
 {
 	static int RunMain(params string[] args)

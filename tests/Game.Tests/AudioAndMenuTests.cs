@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 21 and 22: audio and settings; the MainUI menu (Support/Scenes.MainUI.cs) and the pause panel.
+// Audio and settings; the MainUI menu (Support/Scenes.MainUI.cs) and the pause panel.
 public class AudioAndMenuTests
 {
 	static AudioClip Clip(string name) { return new AudioClip { name = name, length = 5 }; }

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 16: Facebook on the sign-in stand-in: consent and login at the start, profile and picture,
+// Facebook on the sign-in stand-in: consent and login at the start, profile and picture,
 // share with its daily reward, invite, scores on the friends' board, gifts.
 public class FacebookTests
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 4, 5 and 7: the flying run in the Gaming scene, pickups and hazards, the head start.
+// The flying run in the Gaming scene, pickups and hazards, the head start.
 public class FlyingRunTests
 {
 	static float Z { get { return GamingManager.Plane.position.z; } }

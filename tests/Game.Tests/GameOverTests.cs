@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 6: death, the paid revive, game over with results, restart.
+// Death, the paid revive, game over with results, restart.
 public class GameOverTests
 {
 	// Two obstacles, the second after the injury lock: health reaches 0.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 (hangar racks), 11 (constructor) and 12 (training).
+// The hangar racks, the constructor and training.
 public class HangarTests
 {
 	static UserDocument Doc { get { return GamingController.Document; } }

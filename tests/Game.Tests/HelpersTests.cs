@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 24: timers and helpers for callers; job 23: the plane builder prototype.
+// Timers and helpers for callers; the plane builder prototype.
 public class HelpersTests
 {
 	[Fact]

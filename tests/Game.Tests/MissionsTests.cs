@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 8: run events complete missions; a claim gives EXP (level-up popup) or coins (daily); skip costs coins after
+// Run events complete missions; a claim gives EXP (level-up popup) or coins (daily); skip costs coins after
 // Yes; a new network day refills the dailies; the mission screen shows it.
 public class MissionsTests
 {

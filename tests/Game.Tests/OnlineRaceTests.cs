@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 15: the online race on the Photon stand-in; the other players are stand-in clients acted by the test.
+// The online race on the Photon stand-in; the other players are stand-in clients acted by the test.
 public class OnlineRaceTests
 {
 	// Free login from the menu, the start panel's price confirmed, no room open: one is made and shown.

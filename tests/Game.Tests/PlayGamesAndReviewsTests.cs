@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17 and 20: Google Play Games sign-in and reports, and the rate-the-game prompt.
+// Google Play Games sign-in and reports, and the rate-the-game prompt.
 public class PlayGamesAndReviewsTests
 {
 	const string BestScoreBoard = "YOUR_BEST_SCORE_LEADERBOARD_ID";
@@ -65,7 +65,7 @@ public class PlayGamesAndReviewsTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// Job 20: after Min plays the restart button asks to rate; "rate" opens the store page, then the run restarts.
+	// After Min plays the restart button asks to rate; "rate" opens the store page, then the run restarts.
 	[Fact]
 	public void RatePromptOpensTheStorePageThenTheRunRestarts()
 	{

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 25: the leftover prototype and demo scripts run in the engine stand-in.
+// The leftover prototype and demo scripts run in the engine stand-in.
 public class PrototypeTests
 {
 	static GameObject Make(string name, Vector3 at)

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 2: save data through xDataPrefs, PlayerDetails and HashPrefs, across runs of the engine.
+// Save data through xDataPrefs, PlayerDetails and HashPrefs, across runs of the engine.
 public class SaveDataTests
 {
 	[Fact]

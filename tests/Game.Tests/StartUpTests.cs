@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 1: the first scene boots and the start goes through FacebookLogin and Loading to MainUI.
+// The first scene boots and the start goes through FacebookLogin and Loading to MainUI.
 public class StartUpTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 (treasure boxes) and 14 (daily rewards).
+// Treasure boxes and daily rewards.
 public class TreasureTests
 {
 	static UserDocument Doc { get { return GamingController.Document; } }

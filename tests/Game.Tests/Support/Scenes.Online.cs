@@ -1,4 +1,4 @@
-// Test support for the online race (job 15): the persistent Online manager and coins bar, MainUI's online
+// Test support for the online race: the persistent Online manager and coins bar, MainUI's online
 // screens (prepare button, start panel, waiting room with RoomPlayer boards), the online parts of the Gaming
 // scene (GamingManager, camera, opponents' cards, pause button) and of GameOver (OnlineResule), and the
 // other players as stand-in Photon clients. Blank art; only what the online path touches.
