@@ -66,7 +66,7 @@ public class UIButtonEffectFanOut : MonoBehaviour
             {
                 HOTween.To(buttons[i].transform, (float)(delay * 0.001), new TweenParms().Prop("localPosition", gObjTransform.localPosition).Prop("localScale", new Vector3(0.01f, 0.01f,0.01f)).OnComplete((data) =>
                 {
-                    buttons[(int)((object[]) data.parms) [0]].SetActive(false);
+                    buttons[(int)data.parms[0]].SetActive(false);
                 }, i));
             }
         }

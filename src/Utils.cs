@@ -39,7 +39,7 @@ public class Utils
 			//反射对象的类型
 			Type Ts = obj.GetType();
 			//指定类型的值
-			object ModelValue = Convert.ChangeType((object) Value, Ts.GetField(FieldName).FieldType);
+			object ModelValue = Convert.ChangeType(Value, Ts.GetField(FieldName).FieldType);
 			Ts.GetField(FieldName).SetValue(obj, ModelValue);
 			return true; //设置成功返回真
 		}
