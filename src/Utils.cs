@@ -15,14 +15,12 @@ public class Utils
 	/// </summary>
 	public static object GetModelValue(string FieldName, object obj) //object model是试体
 	{
-        object ObjValue;
         try
         {
             //反射对象的类型
             Type Ts = obj.GetType();
             //获取通过反射类型获取的试体字段
-			ObjValue = Ts.GetField(FieldName).GetValue(obj);
-			return ObjValue;
+			return Ts.GetField(FieldName).GetValue(obj);
 		}
         catch(Exception ex)
         {
