@@ -97,10 +97,10 @@ public sealed class TimeEventHelper : MonoBehaviour
             GC.Collect();
         }
         float newTimeStamp = Time.time;
-        float newScaledTimeStamp = Time.realtimeSinceStartup;
+        float newRealTimeStamp = Time.realtimeSinceStartup;
         List<TimeEventModel> triggeredEvents = new List<TimeEventModel>();
         foreach(TimeEventModel eventModel in TimeEventManager.eventModels.ToArray()) { // a callback may add or stop events
-            bool shouldEventTriggered = TimeEventManager.eventModels.Contains(eventModel) && ((eventModel.ignoreTimeScale && newScaledTimeStamp >= eventModel.endTime) || (!eventModel.ignoreTimeScale && newTimeStamp >= eventModel.endTime));
+            bool shouldEventTriggered = TimeEventManager.eventModels.Contains(eventModel) && ((eventModel.ignoreTimeScale && newRealTimeStamp >= eventModel.endTime) || (!eventModel.ignoreTimeScale && newTimeStamp >= eventModel.endTime));
             if (shouldEventTriggered) {
                 eventModel.onEventTriggered(eventModel);
                 if (eventModel.repeat) {
