@@ -196,8 +196,8 @@ public class SceneLoader : MonoBehaviour {
 					roads = ScensesAndRoadsDatabase.GetRoads(RoadsDifficulty.Coin);
 					
 				} else {
-					int ckc = Random.Range(0,100);
-					if((GamingManager.LoadedRoadCount / roadDificulitySpan) > ckc){
+					int roll = Random.Range(0,100);
+					if((GamingManager.LoadedRoadCount / roadDificulitySpan) > roll){
 						roads = ScensesAndRoadsDatabase.GetRoads(RoadsDifficulty.Hard);
 					}else{
 						roads = ScensesAndRoadsDatabase.GetRoads(RoadsDifficulty.Easy);
