@@ -28,10 +28,10 @@ public class GameObjectUtilities {
     /// <summary>
     /// obj with original posintion
     /// </summary>
-    public static Transform InstantiateToChildWithOrginalLocalPosition(Transform toInstantiateGameObj, Transform parentTran) {
-        Transform t = toInstantiateGameObj.transform;
+    public static Transform InstantiateToChildWithOrginalLocalPosition(Transform toInstantiateTransform, Transform parentTran) {
+        Transform t = toInstantiateTransform.transform;
 
-        Transform trans = Object.Instantiate(toInstantiateGameObj) as Transform;
+        Transform trans = Object.Instantiate(toInstantiateTransform) as Transform;
         trans.parent = parentTran;
         trans.localPosition = t.localPosition;
         trans.localRotation = t.localRotation;
