@@ -12,7 +12,7 @@ public class ScensesAndRoadsDatabase : MonoBehaviour {
 	public SpecialRoadsModel[] specialRoadModel;
 
 
-	private List<SceneAndRoad>[] nomalGameRoadsCache = new List<SceneAndRoad>[4];  // 第一个会被空的枚举项占用
+	private List<SceneAndRoad>[] normalGameRoadsCache = new List<SceneAndRoad>[4];  // 第一个会被空的枚举项占用
 
 	public static SceneAndRoad StartRoad {
 		get {
@@ -26,22 +26,22 @@ public class ScensesAndRoadsDatabase : MonoBehaviour {
 
 	// 返回随机场景，排除了CommonScene，SceneSwitcher和previousType（previousType是唯一的主题时除外）
 	public static List<SceneAndRoad> GetRandomScenes(ref SceneTypes previousType) {
-		List<SceneAndRoad> obj = null;
+		List<SceneAndRoad> randomScenes = null;
 		System.Predicate<ScenesModel> allowed = s => s.type != SceneTypes.Last_Do_Not_Use && s.type != SceneTypes.CommonScene && s.type != SceneTypes.SceneSwicher;
 		SceneTypes previous = previousType;
 		if (!database.scenes.Exists(s => allowed(s) && s.type != previous)) {
 			previousType = SceneTypes.None;
 		}
-		while (obj == null) {
+		while (randomScenes == null) {
 			int random = Random.Range(0, database.scenes.Count);
 			ScenesModel scene = database.scenes[random];
 			if (allowed(scene) && scene.type != previousType) {
-				obj = scene.scenes;
+				randomScenes = scene.scenes;
 				previousType = scene.type;
 			}
 		}
 		
-		return obj;
+		return randomScenes;
 	}
 
     // 显示随机的场景切换
@@ -64,17 +64,17 @@ public class ScensesAndRoadsDatabase : MonoBehaviour {
     }
     
 	// 返回特定困难度的地形
-	public static List<SceneAndRoad> GetRoads(RoadsDifficulty difficulity) {
-		if (database.nomalGameRoadsCache[(int)difficulity] == null) {
+	public static List<SceneAndRoad> GetRoads(RoadsDifficulty difficulty) {
+		if (database.normalGameRoadsCache[(int)difficulty] == null) {
 			for (int i = 0; i < database.roads.Count; i++) {
-				if ( database.roads[i].difficulty == difficulity) {
-					database.nomalGameRoadsCache[(int)difficulity] = database.roads[i].roads;
+				if ( database.roads[i].difficulty == difficulty) {
+					database.normalGameRoadsCache[(int)difficulty] = database.roads[i].roads;
 					break;
 				}
 			}
 		}
 		
-		return database.nomalGameRoadsCache[(int)difficulity];
+		return database.normalGameRoadsCache[(int)difficulty];
 	}
 
 
