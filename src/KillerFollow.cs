@@ -30,7 +30,7 @@ public class KillerFollow : MonoBehaviour {
 	
 	//Special Road event
 	//General
-	private bool killerRevocerying = false;
+	private bool killerRecovering = false;
 	//BossBattle
 	public float bossBattleDistance = 0.8f;
 	public int BossBattleDifficultyRoadCountSpan = 10;
@@ -121,7 +121,7 @@ public class KillerFollow : MonoBehaviour {
 				float speed = killerSpeed + Mathf.FloorToInt(this.thisTransform.position.z / killerSpeedChangeDistance) * killerSpeedStep;
 				speed = Mathf.Min(speed,killerSpeed + killerMaxSpeedStep);
 				
-				if(killerRevocerying)
+				if(killerRecovering)
 				{
 					speed = 1;
 				}
@@ -185,7 +185,7 @@ public class KillerFollow : MonoBehaviour {
 	
 	IEnumerator RecoveryingKiller(float delay){
 		yield return new WaitForSeconds(delay);
-		killerRevocerying = false;
+		killerRecovering = false;
 	}
 	
 	//BossBattle
