@@ -31,9 +31,9 @@ public class CannonBattery : MonoBehaviour {
         cannonEffects = new CannonEffect[cannonsCount];
 
         for (int i = cannonsCount - 1; i >= 0; i--) {
-            var cannonGameObect = GameObjectUtilities.InstantiateToChildWithOrginalLocalPosition(CannonPrefab.gameObject, thisTransform);
-            cannonGameObect.transform.localPosition += CannonLocalPositions[i];
-            cannonEffects[i] = cannonGameObect.GetComponent<CannonEffect>();
+            var cannonGameObject = GameObjectUtilities.InstantiateToChildWithOrginalLocalPosition(CannonPrefab.gameObject, thisTransform);
+            cannonGameObject.transform.localPosition += CannonLocalPositions[i];
+            cannonEffects[i] = cannonGameObject.GetComponent<CannonEffect>();
             cannonEffects[i].OnEffectCompleted = OnCannonsEffectCompleted;
         }
     }
@@ -64,12 +64,12 @@ public class CannonBattery : MonoBehaviour {
     #region 正常模式
     void ShootCannonWithNomalMode() {
         int randomIndex = Random.Range(0, cannonsCount);
-        int randomIndex2 = 0;
+        int secondRandomIndex = 0;
         do {
-            randomIndex2 = Random.Range(0, cannonsCount);
-        } while (randomIndex2 == randomIndex);
+            secondRandomIndex = Random.Range(0, cannonsCount);
+        } while (secondRandomIndex == randomIndex);
         cannonEffects[randomIndex].Shoot();
-        cannonEffects[randomIndex2].Shoot();
+        cannonEffects[secondRandomIndex].Shoot();
     }
     #endregion
 
