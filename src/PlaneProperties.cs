@@ -170,11 +170,11 @@ public class PlaneProperties : MonoBehaviour
 		
 		foreach(TrainSkillModel skill				in								SkillsDatabase.Skills)
 		{
-			int i									=								0;
+			int level								=								0;
 			
-			if(!GamingController.Document.skillLevels.TryGetValue((int)skill.skillType, out i))
+			if(!GamingController.Document.skillLevels.TryGetValue((int)skill.skillType, out level))
 			{
-				i										=								0;		
+				level										=								0;		
 			}
 			
 			switch (skill.skillType)
@@ -183,7 +183,7 @@ public class PlaneProperties : MonoBehaviour
 					{
 						// Example: plane headStartPrice 50 and multiplier 0.873 give (350 + 50) ×
 						// 0.873 = 349.2, which rounds up to 350.
-						headStartPrice					=								Mathf.CeilToInt((350 + psm.headStartPrice) * skill.levelAmount[i]);
+						headStartPrice					=								Mathf.CeilToInt((350 + psm.headStartPrice) * skill.levelAmount[level]);
 					}break;
 					
 				case InvStat.Identifier.RevivalPrice :
@@ -191,7 +191,7 @@ public class PlaneProperties : MonoBehaviour
 						// Copied into a local so the lambda keeps this Init's multiplier. psm is
 						// captured as well, so the delegate uses the plane stats object that was
 						// selected when Init ran.
-						float revivePricePercent			=								skill.levelAmount[i];
+						float revivePricePercent			=								skill.levelAmount[level];
 						
 						revivePriceDelegate				=								(int arg)=>
 						{
@@ -206,40 +206,40 @@ public class PlaneProperties : MonoBehaviour
 					{
 						// Example: increaseMagnetTime 2 and multiplier 1.5 give (6 + 2) × 1.5 =
 						// 12.
-						coinMagnetDuration				=								(6 + psm.increaseMagnetTime) * skill.levelAmount[i];
+						coinMagnetDuration				=								(6 + psm.increaseMagnetTime) * skill.levelAmount[level];
 					}break;
 					
 				case InvStat.Identifier.TreasureMapTime :
 					{
-						treasureMapDuration				=								(3 + psm.increaseTreasureMapTime) * skill.levelAmount[i];
+						treasureMapDuration				=								(3 + psm.increaseTreasureMapTime) * skill.levelAmount[level];
 					}break;
 					
 				case InvStat.Identifier.X2Time :
 					{
-						doubleCoinsDuration				=								(6 + psm.increaseX2Time) * skill.levelAmount[i];
+						doubleCoinsDuration				=								(6 + psm.increaseX2Time) * skill.levelAmount[level];
 					}break;
 					
 				case InvStat.Identifier.ShieldTime :
 					{
-						shieldDuration					=								(6 + psm.increaseShieldTime) * skill.levelAmount[i];
+						shieldDuration					=								(6 + psm.increaseShieldTime) * skill.levelAmount[level];
 					}break;
 					
 				case InvStat.Identifier.GoldCoinPencentage :
 					{
 						// Example: (0.1 + 0.05) × 1.2 = 0.18.
-						goldCoinPencentage				=								(0.1f + psm.increaseGoldCoinPencentage) * skill.levelAmount[i];
+						goldCoinPencentage				=								(0.1f + psm.increaseGoldCoinPencentage) * skill.levelAmount[level];
 					}break;
 					
 				case InvStat.Identifier.ItemPencentage :
 					{
-						itemPencentage					=								(0.1f + psm.increaseItemPencentage) * skill.levelAmount[i];
+						itemPencentage					=								(0.1f + psm.increaseItemPencentage) * skill.levelAmount[level];
 					}break;
 					
 				case InvStat.Identifier.MultiplyMeters :
 					{
 						// This is the only stat without a plane bonus. A multiplier of 0.2 gives
 						// 1.2.
-						multiplyMeters					=								(1 + skill.levelAmount[i]);
+						multiplyMeters					=								(1 + skill.levelAmount[level]);
 					}break;
 					
 				default : break;
