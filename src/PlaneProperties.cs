@@ -197,8 +197,7 @@ public class PlaneProperties : MonoBehaviour
 						{
 							// Example: arg 100, revivalPrice 20 and percent 0.5 give CeilToInt(60)
 							// = 60.
-							int result						=								Mathf.CeilToInt((arg + psm.revivalPrice) * revivePricePercent);
-							return result;
+							return Mathf.CeilToInt((arg + psm.revivalPrice) * revivePricePercent);
 						};
 					}break;
 					
