@@ -12,7 +12,7 @@ public class PlaneSpeedControllerWithSpeedLevels : MonoBehaviour {
 	/// IsInSpeed Level
 	/// </summary>
 	bool isInHighSpeed = false;
-	float hightSpeedRewardTime = 0;
+	float highSpeedRewardTime = 0;
 	
 	public GameObject AccelerationButton;
 	
@@ -29,7 +29,7 @@ public class PlaneSpeedControllerWithSpeedLevels : MonoBehaviour {
 				
 				if(currentSpeedLevel == speedLevelCount - 1) {
 					isInHighSpeed = true;
-					hightSpeedRewardTime = Time.time + HighSpeedRewardDuration;
+					highSpeedRewardTime = Time.time + HighSpeedRewardDuration;
 				}
 				else {
 					isInHighSpeed = false;
@@ -103,7 +103,7 @@ public class PlaneSpeedControllerWithSpeedLevels : MonoBehaviour {
 		}
 
 		if(isInHighSpeed) {
-			float value = 1 - (hightSpeedRewardTime - Time.time) / HighSpeedRewardDuration;
+			float value = 1 - (highSpeedRewardTime - Time.time) / HighSpeedRewardDuration;
 			SpeedsSlider[speedLevelCount - 1].sliderValue = value;
 		}
 	}
