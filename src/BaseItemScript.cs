@@ -26,9 +26,9 @@ public abstract class BaseItemScript : MonoBehaviour {
     {
         if (!didItemEvent)
         {
-            var vec = GamingManager.Plane.position - myTransform.position;
-            float distance = vec.sqrMagnitude;
-            if (distance <= eatDistance)
+            var offset = GamingManager.Plane.position - myTransform.position;
+            float sqrDistance = offset.sqrMagnitude;
+            if (sqrDistance <= eatDistance)
             {
                 AudioController.PlayEffect(itemAudio);
                 DoItemEvent();
