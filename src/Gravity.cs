@@ -20,12 +20,12 @@ public class Gravity : MonoBehaviour
 		    Rigidbody r = c.attachedRigidbody;
 		    if ((r != null) && (r != rigidbody) && (!rigidbodies.Contains(r))) {
 			    rigidbodies.Add(r);
-			    Vector3 distance = transform.position - c.transform.position;
+			    Vector3 offset = transform.position - c.transform.position;
 
                 // Dividing the offset by its squared length gives a pull that falls off as one
                 // over distance, scaled by this body's mass; at 10 units and mass 1 the force is
                 // 0.1.
-                r.AddForce((distance / distance.sqrMagnitude) * rigidbody.mass);
+                r.AddForce((offset / offset.sqrMagnitude) * rigidbody.mass);
 		    }
 	    }
     }
