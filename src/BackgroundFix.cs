@@ -13,9 +13,9 @@ public class BackgroundFix : MonoBehaviour {
 
 	void Start(){
 		// Width 1280 over scale 640 gives 2, doubling x and y; z is set to 1.
-		float ang = Screen.currentResolution.width / transform.localScale.x;
-		if(ang >1){
-			transform.localScale = new Vector3(this.transform.localScale.x * ang, this.transform.localScale.y * ang,1);
+		float scaleFactor = Screen.currentResolution.width / transform.localScale.x;
+		if(scaleFactor >1){
+			transform.localScale = new Vector3(this.transform.localScale.x * scaleFactor, this.transform.localScale.y * scaleFactor,1);
 		}
 	}
 
