@@ -3,7 +3,7 @@ using Holoville.HOTween;
 
 public class CoinsMagnet:MonoBehaviour{
 
-    private SphereCollider sc;
+    private SphereCollider sphereCollider;
     public float defaultRadius = 0.15f;
     public float maxRadius = 5f;
     public float duration = 0.6f;
@@ -12,16 +12,16 @@ public class CoinsMagnet:MonoBehaviour{
 	
     // Use this for initialization
     void Start () {
-        sc = GetComponent<SphereCollider>();
-        sc.radius = defaultRadius;
+        sphereCollider = GetComponent<SphereCollider>();
+        sphereCollider.radius = defaultRadius;
     }
 	
     // Update is called once per frame
     void Update () {
-		if(GamingManager.MagnetActive && sc.radius == defaultRadius){
-			sc.radius = maxRadius;
-		}else if(!GamingManager.MagnetActive && sc.radius == maxRadius){
-			sc.radius = defaultRadius;
+		if(GamingManager.MagnetActive && sphereCollider.radius == defaultRadius){
+			sphereCollider.radius = maxRadius;
+		}else if(!GamingManager.MagnetActive && sphereCollider.radius == maxRadius){
+			sphereCollider.radius = defaultRadius;
 		}
     }
 
