@@ -30,9 +30,9 @@ public class PauseButton : MonoBehaviour {
       if(isPause) {
         if(Time.timeScale != 0) {
           if(GamingManager.GameState == GameStateEnum.NormalGame || GamingManager.GameState == GameStateEnum.SpecialEvent || GamingManager.GameState == GameStateEnum.HeadStarting) {
-            UIButtonTween page = GetComponent<UIButtonTween>();
-            if(page != null) {
-              page.Play(true);
+            UIButtonTween buttonTween = GetComponent<UIButtonTween>();
+            if(buttonTween != null) {
+              buttonTween.Play(true);
             }
           }
         }
