@@ -25,8 +25,8 @@ public class Shoot : MonoBehaviour
 	{
 		if (isShooting && Time.time > time + intervalTime)
 		{
-			Transform p = Instantiate(bullet, shootPos.position,shootPos.rotation) as Transform;
-			p.rigidbody.velocity = shootPos.forward * 6;
+			Transform newBullet = Instantiate(bullet, shootPos.position,shootPos.rotation) as Transform;
+			newBullet.rigidbody.velocity = shootPos.forward * 6;
 			time = Time.time;
 		}
 		
