@@ -637,22 +637,22 @@ public class Online : MonoBehaviour
         {
             return;
         }
-        string @string = player.ID.ToString();
-        GameObject gameObject = GamingController.CreateOtherPlane(player.ID, player.GetPropertie<string>("PC-PlayerGO").Dejsonize());
-        if (gameObject != null)
+        string key = player.ID.ToString();
+        GameObject plane = GamingController.CreateOtherPlane(player.ID, player.GetPropertie<string>("PC-PlayerGO").Dejsonize());
+        if (plane != null)
         {
-            gameObject.SetActive(true);
-            gameObject.name = string.Format("GO - [{0}]", @string);
-            gameObject.transform.parent = this.online.transform;
-            GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-            gameObject2.name = string.Format("GO2 - [{0}]", @string);
-            gameObject2.transform.parent = this.online.transform;
-            OnlineCharacter orAddComponent = gameObject2.AddComponent<OnlineCharacter>();
-            PhotonView orAddComponent2 = gameObject2.AddComponent<PhotonView>();
-            orAddComponent2.observed = orAddComponent;
-            orAddComponent2.synchronization = ViewSynchronization.Unreliable;
+            plane.SetActive(true);
+            plane.name = string.Format("GO - [{0}]", key);
+            plane.transform.parent = this.online.transform;
+            GameObject prefab = UnityEngine.Object.Instantiate(plane) as GameObject;
+            prefab.name = string.Format("GO2 - [{0}]", key);
+            prefab.transform.parent = this.online.transform;
+            OnlineCharacter character = prefab.AddComponent<OnlineCharacter>();
+            PhotonView view = prefab.AddComponent<PhotonView>();
+            view.observed = character;
+            view.synchronization = ViewSynchronization.Unreliable;
             this.RemovePlayer(player);
-            Online.PlayerCache.Add(@string, new Online.OnlinePlayer(player, gameObject, gameObject2));
+            Online.PlayerCache.Add(key, new Online.OnlinePlayer(player, plane, prefab));
         }
     }
 
@@ -743,7 +743,7 @@ public class Online : MonoBehaviour
         public bool IsLost;
         public bool IsWaiting;
 
-        public OnlinePlayer(PhotonPlayer _player, GameObject _go, GameObject _go2)
+        public OnlinePlayer(PhotonPlayer _player, GameObject _go, GameObject _prefab)
         {
             this.player = _player;
             this.go = _go;
@@ -752,12 +752,12 @@ public class Online : MonoBehaviour
             {
                 PhotonNetwork.PrefabCache.Remove(this.key);
             }
-            PhotonNetwork.PrefabCache.Add(this.key, _go2);
+            PhotonNetwork.PrefabCache.Add(this.key, _prefab);
             if (NetworkingPeer.PrefabCache.ContainsKey(this.key))
             {
                 NetworkingPeer.PrefabCache.Remove(this.key);
             }
-            NetworkingPeer.PrefabCache.Add(this.key, _go2);
+            NetworkingPeer.PrefabCache.Add(this.key, _prefab);
         }
 
         public void Clear()
