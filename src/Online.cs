@@ -102,11 +102,11 @@ public class Online : MonoBehaviour
             {
                 OnlineDebug.Log("Call lobby action.");
                 Delegate[] invocationList = this.oLobbyAction.GetInvocationList();
-                foreach (Delegate @delegate in invocationList)
+                foreach (Delegate callback in invocationList)
                 {
                     try
                     {
-                        ((System.Action)@delegate)();
+                        ((System.Action)callback)();
                     }
                     catch (Exception ex)
                     {
@@ -114,7 +114,7 @@ public class Online : MonoBehaviour
                     }
                     finally
                     {
-                        this.oLobbyAction -= ((System.Action)@delegate);
+                        this.oLobbyAction -= ((System.Action)callback);
                     }
                 }
             }
@@ -138,11 +138,11 @@ public class Online : MonoBehaviour
             {
                 OnlineDebug.Log("Call room action.");
                 Delegate[] invocationList = this.oRoomAction.GetInvocationList();
-                foreach (Delegate @delegate in invocationList)
+                foreach (Delegate callback in invocationList)
                 {
                     try
                     {
-                        ((System.Action)@delegate)();
+                        ((System.Action)callback)();
                     }
                     catch (Exception ex)
                     {
@@ -150,7 +150,7 @@ public class Online : MonoBehaviour
                     }
                     finally
                     {
-                        this.oRoomAction -= ((System.Action)@delegate);
+                        this.oRoomAction -= ((System.Action)callback);
                     }
                 }
             }
@@ -519,12 +519,12 @@ public class Online : MonoBehaviour
             }, ICTType.Idle, true);
             LoadingManager.LoadLevel("Gaming", delegate
             {
-                bool flag = true;
+                bool allLoaded = true;
                 foreach (KeyValuePair<string, Online.OnlinePlayer> current in Online.PlayerCache)
                 {
-                    flag &= (current.Value.player.PlayerState() >= PlayerState.Loaded || current.Value.IsLost);
+                    allLoaded &= (current.Value.player.PlayerState() >= PlayerState.Loaded || current.Value.IsLost);
                 }
-                return flag || this.forceLoad;
+                return allLoaded || this.forceLoad;
             }, delegate
             {
                 this.SetPlayerCustomProperties("PC-PlayerState", PlayerState.Loading);
@@ -619,14 +619,14 @@ public class Online : MonoBehaviour
     public GameObject GetPlayerGO(PhotonPlayer player)
     {
         GameObject result = null;
-        string text = player.ID.ToString();
-        if (!Online.PlayerCache.ContainsKey(text))
+        string key = player.ID.ToString();
+        if (!Online.PlayerCache.ContainsKey(key))
         {
             this.AddPlayer(player);
         }
-        if (Online.PlayerCache.ContainsKey(text))
+        if (Online.PlayerCache.ContainsKey(key))
         {
-            result = (UnityEngine.Object.Instantiate(Online.PlayerCache[text].go) as GameObject);
+            result = (UnityEngine.Object.Instantiate(Online.PlayerCache[key].go) as GameObject);
         }
         return result;
     }
@@ -698,10 +698,10 @@ public class Online : MonoBehaviour
                     appUserInMyFriends.ForEach(delegate (object obj)
                     {
                         Dictionary<string, object> fBDict = obj.ToFBDict();
-                        string text = fBDict["uid"].ToString();
-                        string value = fBDict["name"].ToString();
-                        this.Friends.Add(text, value);
-                        friends.Add(text);
+                        string uid = fBDict["uid"].ToString();
+                        string userName = fBDict["name"].ToString();
+                        this.Friends.Add(uid, userName);
+                        friends.Add(uid);
                     });
                     if (UIActivityIndicator.Show(UIActivityIndicatorTag.OnlineFindFriends, 0))
                     {
