@@ -271,7 +271,7 @@ public class Online : MonoBehaviour
     {
         this.oLobbyAction = null;
         this.oRoomAction = null;
-        this.loginMode = (Online.OnlineMode)((byte)((FacebookInitialize.IsLoggedIn) ? 1 : 0));
+        this.loginMode = FacebookInitialize.IsLoggedIn ? Online.OnlineMode.FB : Online.OnlineMode.Free;
         PhotonNetwork.offlineMode = this.offlineMode;
         this.LobbyCall(action);
     }
