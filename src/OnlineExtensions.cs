@@ -9,7 +9,7 @@ public static class OnlineExtensions
         object result;
         if (room.customProperties.TryGetValue(key, out result))
         {
-            return (T)((object)result);
+            return (T)result;
         }
         OnlineDebug.Log(string.Format("Can not find room propertie keyed {0}", key));
         return default(T);
@@ -17,10 +17,9 @@ public static class OnlineExtensions
 
     public static PhotonPlayer GetPlayer(this PhotonPlayer[] players, string name)
     {
-        PhotonPlayer[] array = players;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < players.Length; i++)
         {
-            PhotonPlayer photonPlayer = array[i];
+            PhotonPlayer photonPlayer = players[i];
             if (photonPlayer.name == name)
             {
                 return photonPlayer;
@@ -35,7 +34,7 @@ public static class OnlineExtensions
         object result;
         if (player.customProperties.TryGetValue(key, out result))
         {
-            return (T)((object)result);
+            return (T)result;
         }
         OnlineDebug.Log(string.Format("Can not find player propertie keyed {0}", key));
         return default(T);
