@@ -57,13 +57,13 @@ public static class OnlineExtensions
 
     public static Texture Image(this PhotonPlayer player)
     {
-        byte[] propertie = player.GetPropertie<byte[]>("PC-PlayerImage");
-        if (propertie == null)
+        byte[] png = player.GetPropertie<byte[]>("PC-PlayerImage");
+        if (png == null)
         {
             return null;
         }
         Texture2D texture2D = new Texture2D(75, 75);
-        texture2D.LoadImage(propertie);
+        texture2D.LoadImage(png);
         return texture2D;
     }
 
@@ -106,21 +106,21 @@ public static class OnlineExtensions
     {
         HangarModel result = new HangarModel();
         int offset = 0;
-        int i;
-        Protocol.Deserialize(out i, bytes, ref offset);
-        int j;
-        Protocol.Deserialize(out j, bytes, ref offset);
-        int k;
-        Protocol.Deserialize(out k, bytes, ref offset);
-        result.ID = i;
-        result.PlaneBodyID = j;
-        result.PlaneMaterialID = k;
+        int id;
+        Protocol.Deserialize(out id, bytes, ref offset);
+        int bodyID;
+        Protocol.Deserialize(out bodyID, bytes, ref offset);
+        int materialID;
+        Protocol.Deserialize(out materialID, bytes, ref offset);
+        result.ID = id;
+        result.PlaneBodyID = bodyID;
+        result.PlaneMaterialID = materialID;
         for (int l = 0; l < result.PlaneParts.Length; l++)
         {
             int partID;
             Protocol.Deserialize(out partID, bytes, ref offset);
-            int quanlty;
-            Protocol.Deserialize(out quanlty, bytes, ref offset);
+            int quality;
+            Protocol.Deserialize(out quality, bytes, ref offset);
             int count;
             Protocol.Deserialize(out count, bytes, ref offset);
 
@@ -133,7 +133,7 @@ public static class OnlineExtensions
             {
                 result.PlaneParts[l] = new PlanePartModel();
                 result.PlaneParts[l].partID = partID;
-                result.PlaneParts[l].quanlty = (InvGameItem.Quality)quanlty;
+                result.PlaneParts[l].quanlty = (InvGameItem.Quality)quality;
                 result.PlaneParts[l].count = count;
             }
 
