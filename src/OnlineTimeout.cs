@@ -4,8 +4,8 @@ using UnityEngine;
 public class OnlineTimeout
 {
     private ICT timeout;
-    private System.Action action1;
-    private System.Action action2;
+    private System.Action timeoutAction;
+    private System.Action afterAlertAction;
     private bool dontAlert;
     private bool isStart;
     public OnlineTimeout(float interval)
@@ -14,16 +14,16 @@ public class OnlineTimeout
         {
             OnlineDebug.Log("OnlineTimeout");
             this.isStart = false;   // the timer stops once it fires: a later Start runs it again
-            this.callAction1();
+            this.callTimeoutAction();
             if (this.dontAlert)
             {
-                this.callAction2();
+                this.callAfterAlertAction();
             }
             else
             {
                 UIAlert.Show("OnlineTimeout", new UIAlertAction(delegate (int idx)
                 {
-                    this.callAction2();
+                    this.callAfterAlertAction();
                 }));
             }
         }, ICTType.Idle, false);
@@ -47,24 +47,24 @@ public class OnlineTimeout
     public void Close()
     {
         this.Stop();
-        this.action1 = null;
-        this.action2 = null;
+        this.timeoutAction = null;
+        this.afterAlertAction = null;
         this.dontAlert = false;
     }
-    public void Init(System.Action _action1, System.Action _action2, bool _dontAlert = false)
+    public void Init(System.Action _timeoutAction, System.Action _afterAlertAction, bool _dontAlert = false)
     {
-        this.action1 = _action1;
-        this.action2 = _action2;
+        this.timeoutAction = _timeoutAction;
+        this.afterAlertAction = _afterAlertAction;
         this.dontAlert = _dontAlert;
     }
 
-    private void callAction1()
+    private void callTimeoutAction()
     {
         try
         {
-            if (this.action1 != null)
+            if (this.timeoutAction != null)
             {
-                this.action1();
+                this.timeoutAction();
             }
         }
         catch (Exception ex)
@@ -73,13 +73,13 @@ public class OnlineTimeout
         }
     }
 
-    private void callAction2()
+    private void callAfterAlertAction()
     {
         try
         {
-            if (this.action2 != null)
+            if (this.afterAlertAction != null)
             {
-                this.action2();
+                this.afterAlertAction();
             }
         }
         catch (Exception ex)
