@@ -102,11 +102,11 @@ public class Online : MonoBehaviour
             {
                 OnlineDebug.Log("Call lobby action.");
                 Delegate[] invocationList = this.oLobbyAction.GetInvocationList();
-                foreach (Delegate @delegate in invocationList)
+                foreach (Delegate callback in invocationList)
                 {
                     try
                     {
-                        ((System.Action)@delegate)();
+                        ((System.Action)callback)();
                     }
                     catch (Exception ex)
                     {
@@ -114,7 +114,7 @@ public class Online : MonoBehaviour
                     }
                     finally
                     {
-                        this.oLobbyAction -= ((System.Action)@delegate);
+                        this.oLobbyAction -= ((System.Action)callback);
                     }
                 }
             }
@@ -138,11 +138,11 @@ public class Online : MonoBehaviour
             {
                 OnlineDebug.Log("Call room action.");
                 Delegate[] invocationList = this.oRoomAction.GetInvocationList();
-                foreach (Delegate @delegate in invocationList)
+                foreach (Delegate callback in invocationList)
                 {
                     try
                     {
-                        ((System.Action)@delegate)();
+                        ((System.Action)callback)();
                     }
                     catch (Exception ex)
                     {
@@ -150,7 +150,7 @@ public class Online : MonoBehaviour
                     }
                     finally
                     {
-                        this.oRoomAction -= ((System.Action)@delegate);
+                        this.oRoomAction -= ((System.Action)callback);
                     }
                 }
             }
@@ -271,7 +271,7 @@ public class Online : MonoBehaviour
     {
         this.oLobbyAction = null;
         this.oRoomAction = null;
-        this.loginMode = (Online.OnlineMode)((byte)((FacebookInitialize.IsLoggedIn) ? 1 : 0));
+        this.loginMode = FacebookInitialize.IsLoggedIn ? Online.OnlineMode.FB : Online.OnlineMode.Free;
         PhotonNetwork.offlineMode = this.offlineMode;
         this.LobbyCall(action);
     }
@@ -519,12 +519,12 @@ public class Online : MonoBehaviour
             }, ICTType.Idle, true);
             LoadingManager.LoadLevel("Gaming", delegate
             {
-                bool flag = true;
+                bool allLoaded = true;
                 foreach (KeyValuePair<string, Online.OnlinePlayer> current in Online.PlayerCache)
                 {
-                    flag &= (current.Value.player.PlayerState() >= PlayerState.Loaded || current.Value.IsLost);
+                    allLoaded &= (current.Value.player.PlayerState() >= PlayerState.Loaded || current.Value.IsLost);
                 }
-                return flag || this.forceLoad;
+                return allLoaded || this.forceLoad;
             }, delegate
             {
                 this.SetPlayerCustomProperties("PC-PlayerState", PlayerState.Loading);
@@ -619,14 +619,14 @@ public class Online : MonoBehaviour
     public GameObject GetPlayerGO(PhotonPlayer player)
     {
         GameObject result = null;
-        string text = player.ID.ToString();
-        if (!Online.PlayerCache.ContainsKey(text))
+        string key = player.ID.ToString();
+        if (!Online.PlayerCache.ContainsKey(key))
         {
             this.AddPlayer(player);
         }
-        if (Online.PlayerCache.ContainsKey(text))
+        if (Online.PlayerCache.ContainsKey(key))
         {
-            result = (UnityEngine.Object.Instantiate(Online.PlayerCache[text].go) as GameObject);
+            result = (UnityEngine.Object.Instantiate(Online.PlayerCache[key].go) as GameObject);
         }
         return result;
     }
@@ -637,22 +637,22 @@ public class Online : MonoBehaviour
         {
             return;
         }
-        string @string = player.ID.ToString();
-        GameObject gameObject = GamingController.CreateOtherPlane(player.ID, player.GetPropertie<string>("PC-PlayerGO").Dejsonize());
-        if (gameObject != null)
+        string key = player.ID.ToString();
+        GameObject plane = GamingController.CreateOtherPlane(player.ID, player.GetPropertie<string>("PC-PlayerGO").Dejsonize());
+        if (plane != null)
         {
-            gameObject.SetActive(true);
-            gameObject.name = string.Format("GO - [{0}]", @string);
-            gameObject.transform.parent = this.online.transform;
-            GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-            gameObject2.name = string.Format("GO2 - [{0}]", @string);
-            gameObject2.transform.parent = this.online.transform;
-            OnlineCharacter orAddComponent = gameObject2.AddComponent<OnlineCharacter>();
-            PhotonView orAddComponent2 = gameObject2.AddComponent<PhotonView>();
-            orAddComponent2.observed = orAddComponent;
-            orAddComponent2.synchronization = ViewSynchronization.Unreliable;
+            plane.SetActive(true);
+            plane.name = string.Format("GO - [{0}]", key);
+            plane.transform.parent = this.online.transform;
+            GameObject prefab = UnityEngine.Object.Instantiate(plane) as GameObject;
+            prefab.name = string.Format("GO2 - [{0}]", key);
+            prefab.transform.parent = this.online.transform;
+            OnlineCharacter character = prefab.AddComponent<OnlineCharacter>();
+            PhotonView view = prefab.AddComponent<PhotonView>();
+            view.observed = character;
+            view.synchronization = ViewSynchronization.Unreliable;
             this.RemovePlayer(player);
-            Online.PlayerCache.Add(@string, new Online.OnlinePlayer(player, gameObject, gameObject2));
+            Online.PlayerCache.Add(key, new Online.OnlinePlayer(player, plane, prefab));
         }
     }
 
@@ -698,10 +698,10 @@ public class Online : MonoBehaviour
                     appUserInMyFriends.ForEach(delegate (object obj)
                     {
                         Dictionary<string, object> fBDict = obj.ToFBDict();
-                        string text = fBDict["uid"].ToString();
-                        string value = fBDict["name"].ToString();
-                        this.Friends.Add(text, value);
-                        friends.Add(text);
+                        string uid = fBDict["uid"].ToString();
+                        string userName = fBDict["name"].ToString();
+                        this.Friends.Add(uid, userName);
+                        friends.Add(uid);
                     });
                     if (UIActivityIndicator.Show(UIActivityIndicatorTag.OnlineFindFriends, 0))
                     {
@@ -743,7 +743,7 @@ public class Online : MonoBehaviour
         public bool IsLost;
         public bool IsWaiting;
 
-        public OnlinePlayer(PhotonPlayer _player, GameObject _go, GameObject _go2)
+        public OnlinePlayer(PhotonPlayer _player, GameObject _go, GameObject _prefab)
         {
             this.player = _player;
             this.go = _go;
@@ -752,12 +752,12 @@ public class Online : MonoBehaviour
             {
                 PhotonNetwork.PrefabCache.Remove(this.key);
             }
-            PhotonNetwork.PrefabCache.Add(this.key, _go2);
+            PhotonNetwork.PrefabCache.Add(this.key, _prefab);
             if (NetworkingPeer.PrefabCache.ContainsKey(this.key))
             {
                 NetworkingPeer.PrefabCache.Remove(this.key);
             }
-            NetworkingPeer.PrefabCache.Add(this.key, _go2);
+            NetworkingPeer.PrefabCache.Add(this.key, _prefab);
         }
 
         public void Clear()
