@@ -62,8 +62,8 @@ public class ConstractorController : MonoBehaviour
                 foreach (var model in partModels)
                 {
                     InvGameItem item;
-                    InvBaseItem temp = InvDatabase.FindByID(model.partID);
-                    item = new InvGameItem(model.partID, temp);
+                    InvBaseItem baseItem = InvDatabase.FindByID(model.partID);
+                    item = new InvGameItem(model.partID, baseItem);
                     item.quality = model.quanlty;
                     item.ItemNum = 0;
                     items.Add(item);
@@ -89,8 +89,8 @@ public class ConstractorController : MonoBehaviour
                         InvGameItem item= Items.Find(model);
                         if (item == null)
                         {
-                            InvBaseItem temp1 = InvDatabase.FindByID(model.partID);
-                            item = new InvGameItem(model.partID, temp1);
+                            InvBaseItem baseItem = InvDatabase.FindByID(model.partID);
+                            item = new InvGameItem(model.partID, baseItem);
                             item.quality = model.quanlty;
                             item.ItemNum = 0;
                             items.Add(item);
@@ -483,10 +483,10 @@ public class ConstractorController : MonoBehaviour
             gameItem.ItemNum -= 5;
             InvGameItem desItem = null;
 
-            int id16 = (int)gameItem.quality + 1;
+            int nextQuality = (int)gameItem.quality + 1;
             foreach (InvGameItem item in Items)
             {
-                if ((int)item.quality == id16 && item.baseItemID == gameItem.baseItemID)
+                if ((int)item.quality == nextQuality && item.baseItemID == gameItem.baseItemID)
                 {
                     desItem = item;
                 }
@@ -495,7 +495,7 @@ public class ConstractorController : MonoBehaviour
             {
                 desItem = new InvGameItem(gameItem.baseItemID, gameItem.baseItem);
                 desItem.ItemNum = 1;
-                desItem.quality = (InvGameItem.Quality)id16;
+                desItem.quality = (InvGameItem.Quality)nextQuality;
                 Items.Add(desItem);
             }
             else
@@ -564,17 +564,17 @@ public class ConstractorController : MonoBehaviour
             {
                 int partId = m.partID;
                 InvGameItem.Quality q = m.quanlty;
-                bool isNew = false;
+                bool found = false;
                 foreach (PlanePartModel model in models)
                 {
                     if (model.partID == partId && model.quanlty == q)
                     {
                         model.count++;
-                        isNew = true;
+                        found = true;
                         break;
                     }
                 }
-                if (!isNew)
+                if (!found)
                 {
                     PlanePartModel model = new PlanePartModel();
                     model.partID = partId;
