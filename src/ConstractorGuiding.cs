@@ -9,8 +9,8 @@ public class ConstractorGuiding : MonoBehaviour
 
 	public List<GameObject> Guides;
 	
-	// click = -1: is not init; click = 0: start or show guide
-	static int click = -1;
+	// currentGuide = -1: is not init; currentGuide = 0: start or show guide
+	static int currentGuide = -1;
 
 	int GuideTick {
 		get
@@ -54,7 +54,7 @@ public class ConstractorGuiding : MonoBehaviour
 		};
 
 		UIEventListener.Get (Button).onClick = delegate {
-			click = 0;
+			currentGuide = 0;
 			ShowGuides ();
 			CoinsBarController.forceHide = true;
 		};
@@ -62,10 +62,10 @@ public class ConstractorGuiding : MonoBehaviour
 
 	void Start()
 	{
-		if (click == -1) {
-			click = NeedGuide ? 0 : -1;
+		if (currentGuide == -1) {
+			currentGuide = NeedGuide ? 0 : -1;
 			
-			if(click == 0)
+			if(currentGuide == 0)
 			{
 				GuideTick ++;
 				ShowGuides();
@@ -76,13 +76,13 @@ public class ConstractorGuiding : MonoBehaviour
 
 	void Guiding()
 	{
-		if (click == Guides.Count - 1) {
+		if (currentGuide == Guides.Count - 1) {
 			HideGuides ();
 			CoinsBarController.forceHide = false;
 		} else {
-			Guides [click].SetActive (false);
-			click++;
-			Guides [click].SetActive(true);
+			Guides [currentGuide].SetActive (false);
+			currentGuide++;
+			Guides [currentGuide].SetActive(true);
 		}
 	}
 }
