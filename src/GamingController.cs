@@ -358,9 +358,9 @@ public class GamingController : MonoBehaviour
 				continue;
 			}
 				
-			InvBaseItem baseItem2					=								InvDatabase.FindByID(model.partID);
+			InvBaseItem partItem					=								InvDatabase.FindByID(model.partID);
 				
-			InvGameItem gameItem					=								new InvGameItem(model.partID, baseItem2);
+			InvGameItem gameItem					=								new InvGameItem(model.partID, partItem);
 				
 			gameItem.quality						=								model.quanlty;
 				
