@@ -12,7 +12,7 @@ public class AirPlaneColors : MonoBehaviour {
   public string priceFormat = "{0:#,0}";
 
   Transform thisTransform;
-  Transform ThisTransfrom {
+  Transform ThisTransform {
     get {
       if (thisTransform == null) {
         thisTransform = transform;
@@ -34,10 +34,10 @@ public class AirPlaneColors : MonoBehaviour {
 
     // Registers the button prefab in the shared pool, preloading five instances spread over five
     // frames.
-    PrefabPool asteroidPool = new PrefabPool(colorButtonPrefab);
-    asteroidPool.preloadAmount = 5;
-    asteroidPool.preloadFrames = 5;
-    PoolManager.Pools["AirPlaneColors"].CreatePrefabPool(asteroidPool);
+    PrefabPool buttonPool = new PrefabPool(colorButtonPrefab);
+    buttonPool.preloadAmount = 5;
+    buttonPool.preloadFrames = 5;
+    PoolManager.Pools["AirPlaneColors"].CreatePrefabPool(buttonPool);
   }
   void Update () {
   }
@@ -46,8 +46,8 @@ public class AirPlaneColors : MonoBehaviour {
     System.Collections.Generic.List<InvGameMaterial> list = ConstractorController.BodyItem.materials;
     UIAtlas atlas = ConstractorController.BodyItem.materialIconAtlas;
     foreach(InvGameMaterial igm in list) {
-      Transform t = PoolManager.Pools["AirPlaneColors"].Spawn(colorButtonPrefab, ThisTransfrom.position, ThisTransfrom.rotation);
-      t.parent = ThisTransfrom;
+      Transform t = PoolManager.Pools["AirPlaneColors"].Spawn(colorButtonPrefab, ThisTransform.position, ThisTransform.rotation);
+      t.parent = ThisTransform;
       t.localScale = colorButtonPrefab.localScale;
       UISprite sp = t.GetComponentInChildren<UISprite>();
       sp.atlas = atlas;
@@ -65,7 +65,7 @@ public class AirPlaneColors : MonoBehaviour {
       UIEventListener.Get(sp.gameObject).onClick = OnColorButtonClicked;
     }
 
-    ThisTransfrom.GetComponent<UIGrid>().Reposition();
+    ThisTransform.GetComponent<UIGrid>().Reposition();
   }
 
   void OnDisable() {
@@ -79,6 +79,6 @@ public class AirPlaneColors : MonoBehaviour {
     // OnEnable set to the material id.
     int id = int.Parse(clickedItem.transform.parent.name);
 
-    int val = ConstractorController.ChangeMaterial(id);
+    ConstractorController.ChangeMaterial(id);
   }
 }
