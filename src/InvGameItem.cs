@@ -130,8 +130,7 @@ public class InvGameItem
         get
         {
             // Always 1 as written; quality does not change it.
-            float pct = 1f;
-            return pct;
+            return 1f;
         }
     }
 
@@ -141,8 +140,7 @@ public class InvGameItem
         get
         {
             // Always white, whatever the quality.
-            Color c = Color.white;
-            return c;
+            return Color.white;
         }
     }
 
