@@ -38,11 +38,11 @@ public class ItemsDatabase : MonoBehaviour {
 		if(randPercentage > PlaneProperties.ItemPencentage)
 			return null;
 		
-		int num = Random.Range(0,database.items.Count);
-		if (num == database.items.Count)
+		int index = Random.Range(0,database.items.Count);
+		if (index == database.items.Count)
 			return null;
 		
-		return database.items[num];
+		return database.items[index];
 	}
 	
 	static public Transform GetCoin(){
