@@ -19,10 +19,10 @@ public class PlaneTypeSelectButton : MonoBehaviour {
 
     void Update() 
     {
-        bool usingF14 = this.planeBodyId == ConstractorController.CurrentHangar.PlaneBodyID;
-        if (sprite.enabled != usingF14)
+        bool isCurrentBody = this.planeBodyId == ConstractorController.CurrentHangar.PlaneBodyID;
+        if (sprite.enabled != isCurrentBody)
         {
-            sprite.enabled = usingF14;
+            sprite.enabled = isCurrentBody;
         }
 	}
 
