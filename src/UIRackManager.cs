@@ -154,7 +154,7 @@ public class UIRackManager : MonoBehaviour {
     // The new rack's index is its place in Racks, so racks must be created in order for rack n to
     // match hangar model n-1.
     Racks.Add(new UIRack());
-    int count = Racks.Count - 1;
+    int index = Racks.Count - 1;
     // init rack and plane
     GameObject rack = (GameObject)Instantiate(RackTemplate);
     rack.SetActive(true);
@@ -165,13 +165,13 @@ public class UIRackManager : MonoBehaviour {
     GameObject plane = null;
     if(unlock) {
       plane = (GameObject)Instantiate(LockTemplate);
-    } else if(count == 0) {
+    } else if(index == 0) {
       plane = (GameObject)Instantiate(LockTemplate);
     } else {
-      if(GamingController.PlaneHangarModel[count - 1] != null && GamingController.PlaneHangarModel[count - 1].PlaneBodyID != -1) {
-        GameObject tmp = GamingController.PlaneHangars[count - 1];
-        if(tmp != null) {
-          plane = Instantiate(tmp) as GameObject;
+      if(GamingController.PlaneHangarModel[index - 1] != null && GamingController.PlaneHangarModel[index - 1].PlaneBodyID != -1) {
+        GameObject hangarPlane = GamingController.PlaneHangars[index - 1];
+        if(hangarPlane != null) {
+          plane = Instantiate(hangarPlane) as GameObject;
         }
       }
     }
@@ -185,9 +185,9 @@ public class UIRackManager : MonoBehaviour {
     }
 
     // Shifts so that rack CurrentRack lands in slot 1, wrapping once by RackNum, which covers
-    // every value count + 1 - CurrentRack can take. Example: with RackNum 3 and CurrentRack 2,
+    // every value index + 1 - CurrentRack can take. Example: with RackNum 3 and CurrentRack 2,
     // rack 0 goes to slot 2, rack 1 to slot 0 and rack 2 to slot 1.
-    int pos = count + (1 - CurrentRack);
+    int pos = index + (1 - CurrentRack);
     if(pos < 0) {
       pos += RackNum;
     }
@@ -195,8 +195,8 @@ public class UIRackManager : MonoBehaviour {
       pos -= RackNum;
     }
     rack.transform.localPosition = RackPos[pos];
-    Racks[count].pos = pos;
-    Racks[count].Rack = rack.transform;
+    Racks[index].pos = pos;
+    Racks[index].Rack = rack.transform;
 
     // A bought rack starts with the lock model, which shrinks to nothing over 0.5 s and is then
     // destroyed, revealing the new empty rack.
@@ -275,7 +275,6 @@ public class UIRackManager : MonoBehaviour {
   private void Changing(bool isUp, float duration) {
     AudioController.PlayEffect(rackChangingAudio);
     
-    int currentRackIndex = CurrentRack;
     // two racks is special. just switch!
     if(RackNum == 2 && !isUp) {
       for(int i=0;i<Racks.Count;i++) {
