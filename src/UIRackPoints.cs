@@ -30,8 +30,8 @@ public class UIRackPoints : MonoBehaviour {
     // The ratio of maximum to current racks sets the spacing: below 1 it counts as 1, up to 5 as
     // is, and above 5 at 0.75 times. With a maximum of 10 and 4 racks the step is 50; with 1 rack
     // it is 150.
-    float xishu = (float)GamingController.controller.MaxPlaneHangarModel / (float)UIRackManager.RackNum;
-    float step = 20 * (xishu <= 5 ? (xishu < 1 ? 1 : xishu) : xishu * .75f);
+    float ratio = (float)GamingController.controller.MaxPlaneHangarModel / UIRackManager.RackNum;
+    float step = 20 * (ratio <= 5 ? (ratio < 1 ? 1 : ratio) : ratio * .75f);
 
     // Existing points are reused and only missing ones are created; surplus ones are hidden.
     int _count = whites.Count;
