@@ -42,7 +42,7 @@ public class MissionManager : MonoBehaviour
     {
         get
         {
-            return (int)xDataPrefs.Get<int>("Mission", "DailyRemainNum");
+            return xDataPrefs.Get<int>("Mission", "DailyRemainNum");
         }
         set
         {
@@ -60,7 +60,7 @@ public class MissionManager : MonoBehaviour
     {
         get
         {
-            return (int)xDataPrefs.Get<int>("Mission", "NormalCompleteNum");
+            return xDataPrefs.Get<int>("Mission", "NormalCompleteNum");
         }
         set
         {
@@ -71,7 +71,7 @@ public class MissionManager : MonoBehaviour
     {
         get
         {
-            return (int)xDataPrefs.Get<int>("Mission", "DailyCompleteNum");
+            return xDataPrefs.Get<int>("Mission", "DailyCompleteNum");
         }
         set
         {
@@ -387,10 +387,10 @@ public class MissionManager : MonoBehaviour
 
     void InitActiveMission()
     {
-        int num = GetActiveMission(false).Length;
+        int activeCount = GetActiveMission(false).Length;
         for (int i = 0; i < maxMissionNum; i++)
         {
-            if (i >= num)
+            if (i >= activeCount)
             {
                 GetNewMission(false);
             }
@@ -398,10 +398,10 @@ public class MissionManager : MonoBehaviour
     }
     void InitActiveDaily()
     {
-        int num = GetActiveMission(true).Length;
+        int activeCount = GetActiveMission(true).Length;
         for (int i = 0; i < maxDailyNum; i++)
         {
-            if (i >= num)
+            if (i >= activeCount)
             {
                 GetNewMission(true);
             }
