@@ -151,9 +151,7 @@ public class Achievement : MonoBehaviour
 					// The value is copied because the callback can run after the loop has moved
 					// on, and every closure would otherwise share the final i.
 					int idx = i;
-					string id = string.Empty;
-
-					id = ids[i];
+					string id = ids[i];
 
 					try
 					{
