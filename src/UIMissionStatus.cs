@@ -47,7 +47,7 @@ public class UIMissionStatus : MonoBehaviour {
 							slider.sliderValue = newVal;
 			            }
 			            else
-			                slider.DynamicValue((float)newVal);
+			                slider.DynamicValue(newVal);
 						break;
 					default: //impossible
 						break;
