@@ -8,7 +8,7 @@ public class UIMissionBoard : MonoBehaviour {
     private Dictionary<string, UICheckbox> checkboxDict;
     private Dictionary<string, GameObject> gridDict;
     private Dictionary<string, GameObject> itemDict;
-    private string lastIdx;
+    private string checkedName;
     private bool isInited;
     #region Tween
     Vector3 oV3 = new Vector3(0, 100, -1);
@@ -35,21 +35,21 @@ public class UIMissionBoard : MonoBehaviour {
                 groups[i].grid.SetActive(cb.isChecked);
                 groups[i].item.SetActive(cb.isChecked);
                 if (cb.isChecked) {
-                    lastIdx = cb.name;
+                    checkedName = cb.name;
                 }
             }
         }
     }
 
     void OnCheck(GameObject o) {
-        if (lastIdx != o.name) {
-            checkboxDict[lastIdx].isChecked = false;
+        if (checkedName != o.name) {
+            checkboxDict[checkedName].isChecked = false;
             checkboxDict[o.name].isChecked = true;
-            itemDict[lastIdx].SetActive(false);
+            itemDict[checkedName].SetActive(false);
             itemDict[o.name].SetActive(true);
-            GameObject last = gridDict[lastIdx],
+            GameObject last = gridDict[checkedName],
                 go = gridDict[o.name];
-            lastIdx = o.name;
+            checkedName = o.name;
             HOTween.To(
                 last.transform, .5f, new TweenParms().Prop("localPosition", tV3).AutoKill(true)
                     .OnComplete(() => {
