@@ -90,7 +90,7 @@ public class TreasureController : MonoBehaviour {
 			partList.AddRange(InvDatabase.GetDatabase(b.airPlanePartsDatabaseId).items);
 		}
 		
-		int maxID = partList.Count;
+		int partCount = partList.Count;
 		
 		List<Treasure> treasureAll = new List<Treasure>();
 		treasureAll.AddRange(CoinsPencentage);
@@ -101,51 +101,51 @@ public class TreasureController : MonoBehaviour {
 			// Weighted pick: with coin weight 0.5, White 0.3 and Green 0.2, a draw of 0.65 skips
 			// coins (0.5) and picks White (0.8). If the weights add up to no more than the draw,
 			// the box yields nothing and the stack ends shorter.
-			float randomPencentage = Random.Range(0f,1f);//概率
-			float treasureTempP = 0;//给宝物
-			foreach(Treasure timpPencentage in treasureAll)
+			float randomPercentage = Random.Range(0f,1f);//概率
+			float weightSum = 0;//给宝物
+			foreach(Treasure treasure in treasureAll)
 			{
-				treasureTempP += timpPencentage.pencentage;
-				if(treasureTempP > randomPencentage)
+				weightSum += treasure.pencentage;
+				if(weightSum > randomPercentage)
 				{
 					
-					if(timpPencentage is CoinTreasure)
+					if(treasure is CoinTreasure)
 					{
-						items.Push((timpPencentage as CoinTreasure).coins);
+						items.Push((treasure as CoinTreasure).coins);
 					}
-					else if(timpPencentage is PartTreasure)
+					else if(treasure is PartTreasure)
 					{
 						
 						
-						int pickedPartID = Random.Range(0,maxID);
+						int pickedIndex = Random.Range(0,partCount);
 						
-						int baseItemId = InvDatabase.FindItemID(partList[pickedPartID]);
+						int baseItemId = InvDatabase.FindItemID(partList[pickedIndex]);
 						
-						InvGameItem invGameItemInDB = new InvGameItem(baseItemId,partList[pickedPartID]);
+						InvGameItem drawnItem = new InvGameItem(baseItemId,partList[pickedIndex]);
 						
-						invGameItemInDB.quality = (timpPencentage as PartTreasure).quality;
+						drawnItem.quality = (treasure as PartTreasure).quality;
 
 		
 						
 						// An item already owned only has its count raised; otherwise this new item
 						// joins the inventory with count 1.
-						InvGameItem guningItem = ConstractorController.Items.Find(invGameItemInDB);
+						InvGameItem ownedItem = ConstractorController.Items.Find(drawnItem);
 						
-						if(guningItem != null)
+						if(ownedItem != null)
 						{
-							guningItem.ItemNum++;
+							ownedItem.ItemNum++;
 						}
 						else
 						{
-							invGameItemInDB.ItemNum = 1;
-							ConstractorController.Items.Add(invGameItemInDB);
+							drawnItem.ItemNum = 1;
+							ConstractorController.Items.Add(drawnItem);
 							
 						}
 						
 						
-						items.Push(invGameItemInDB);
+						items.Push(drawnItem);
 						
-						Debug.Log("通过概率抽到东西："+ pickedPartID +" / " + maxID);
+						Debug.Log("通过概率抽到东西："+ pickedIndex +" / " + partCount);
 					}
 					break;
 				}
@@ -231,11 +231,11 @@ public class TreasureController : MonoBehaviour {
 		yield return 0;
 		
 		// Pops one reward per click, one frame after OnClick started the box tween.
-		object timpTreasure = items.Pop() as object;
+		object reward = items.Pop();
 		IconTweener.onFinished = null;
-		if(timpTreasure is InvGameItem)
+		if(reward is InvGameItem)
 		{
-			InvGameItem item = (timpTreasure as InvGameItem);
+			InvGameItem item = (reward as InvGameItem);
 
 			itemSprite.atlas =  item.baseItem.iconAtlas;
 			itemSprite.spriteName = item.baseItem.iconName;
@@ -276,9 +276,9 @@ public class TreasureController : MonoBehaviour {
 			} catch {}
 
 		}
-		else if(timpTreasure is int)//coins
+		else if(reward is int)//coins
 		{
-			int coins = System.Convert.ToInt32(timpTreasure);
+			int coins = System.Convert.ToInt32(reward);
 
 			itemSprite.enabled = false;
 			
