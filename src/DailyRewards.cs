@@ -98,11 +98,11 @@ public class DailyRewards : MonoBehaviour
     {
         for (int i = 0; i < days.Count; i++)
         {
-            var num = i + 1;
+            var day = i + 1;
             days[i].FindChild("Label").GetComponent<UILabel>().text =
-                string.Format(Localization.Localize("DR-labDay"), num < days.Count ? num.ToString() : days.Count + "+");
+                string.Format(Localization.Localize("DR-labDay"), day < days.Count ? day.ToString() : days.Count + "+");
             days[i].FindChild("Background").GetComponent<UISprite>().spriteName =
-                num <= ReceiveDays ? "meiri_02_1" : "meiri_02";
+                day <= ReceiveDays ? "meiri_02_1" : "meiri_02";
         }
 
         var idx = TodayCount > days.Count ? days.Count : TodayCount;
