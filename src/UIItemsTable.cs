@@ -52,8 +52,8 @@ public class UIItemsTable : MonoBehaviour
 
 	public void LoadData(GameObject receiver)
 	{
-		string idx = receiver.name.Replace("_Button", string.Empty);
-		switch (idx) {
+		string slotName = receiver.name.Replace("_Button", string.Empty);
+		switch (slotName) {
 			case "1Header":
 				this.SetElementData(InvBaseItem.Slot.Header);
 				break;
@@ -91,12 +91,12 @@ public class UIItemsTable : MonoBehaviour
             }
             if (currentSlot == item.baseItem.slot && item.baseItemID >> 16 == ConstractorController.CurrentDatabaseID)
             {
-                Transform temp = PoolManager.Pools["UIItemsTable"].Spawn(element, localTransform.position, localTransform.rotation);
-                temp.parent = localTransform;
-                temp.localScale = Vector3.one;
+                Transform entry = PoolManager.Pools["UIItemsTable"].Spawn(element, localTransform.position, localTransform.rotation);
+                entry.parent = localTransform;
+                entry.localScale = Vector3.one;
 
-                temp.GetComponent<UIPlanePartSlot>().SetItem(item);
-				temp.name = item.name;
+                entry.GetComponent<UIPlanePartSlot>().SetItem(item);
+				entry.name = item.name;
             }
         }
 		
