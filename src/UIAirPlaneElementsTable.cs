@@ -43,11 +43,11 @@ public class UIAirPlaneElementsTable : MonoBehaviour
 			p.name = element.element.name;
 
 
-			UIAirPlaneElement temp = p.GetComponent<UIAirPlaneElement>();
+			UIAirPlaneElement planeElement = p.GetComponent<UIAirPlaneElement>();
 			// Setting a component's name renames its GameObject, and UIAirPlaneElement.OnClick
 			// reads that name back.
-			temp.name = element.element.name;
-			temp.positionName = name;
+			planeElement.name = element.element.name;
+			planeElement.positionName = name;
 		}
 
 		gameObject.GetComponent<UITable>().repositionNow = true;
