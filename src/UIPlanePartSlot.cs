@@ -27,7 +27,7 @@ public class UIPlanePartSlot : MonoBehaviour
     void Start()
     {
         UIEventListener.Get(useButton.gameObject).onClick = UseButtonClicked;
-        UIEventListener.Get(combineButton).onClick = CombineButtonlicked;
+        UIEventListener.Get(combineButton).onClick = CombineButtonClicked;
 
 		useButton.onStateChange = delegate(bool state) {
 			useLabel.text = Localization.Localize(state ? "BtnConstractorUsing" : "BtnConstractorUse");
@@ -90,7 +90,7 @@ public class UIPlanePartSlot : MonoBehaviour
         count.text = string.Format("x{0}", item.ItemNum);
 	}
 	
-	void CombineButtonlicked(GameObject clickedGameObject)
+	void CombineButtonClicked(GameObject clickedGameObject)
 	{
 		UIAlert.Show ("CombineParts", UIABtns.YesNo, delegate (int idx) {
 			if(idx == 0){
