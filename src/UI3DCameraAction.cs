@@ -35,10 +35,10 @@ public class UI3DCameraAction : MonoBehaviour {
 		return false;
 	}
 	
-	public void Init(UI3DCameraAction noraml){
-		IsBack = noraml.IsBack;
-		UIID = noraml.UIID;
-		PassBy = noraml.PassBy;
+	public void Init(UI3DCameraAction normal){
+		IsBack = normal.IsBack;
+		UIID = normal.UIID;
+		PassBy = normal.PassBy;
 	}
 	
 	public void OnEnable(){
