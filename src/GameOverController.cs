@@ -12,8 +12,8 @@ public class GameOverController : MonoBehaviour
 				m_instance = FindObjectOfType(typeof(GameOverController)) as GameOverController ;
 
 				if (m_instance == null) {
-					GameObject cl = new GameObject ("GameOverController");
-					m_instance = cl.AddComponent(typeof(GameOverController)) as GameOverController;
+					GameObject go = new GameObject ("GameOverController");
+					m_instance = go.AddComponent(typeof(GameOverController)) as GameOverController;
 
 					Debug.Log ("Could not locate an GameOverController object. GameOverController was Generated Automaticly.");
 
